@@ -267,7 +267,7 @@ public class GameGUI : MonoBehaviour
 		
 		
 		// True only when this run earns the first medal on this track.
-		MainMenu.viewNextTrack = (previousMedal == Unlocks.Medals.None && unlockedMedal >= Unlocks.Medals.Bronze);
+		MainMenu.viewNextTrack = (previousMedal == Unlocks.Medals.none && unlockedMedal >= Unlocks.Medals.Bronze);
 		
 		// A best time of -1 means none was recorded, so any time counts as a new best.
 		if (lastBestTime == -1 || lastBestTime > submittedTime)
@@ -317,7 +317,7 @@ public class GameGUI : MonoBehaviour
 		bool canDoNextLevel = false;
 		// Next track only with a medal and when this is not the last available track, e.g. with 6
 		// tracks ID 4 allows it and ID 5 does not.
-		if (Unlocks.GetMedalForLevel(track.ID) != Unlocks.Medals.None && track.ID < Unlocks.GetTotalAvailableTracks() - 1)
+		if (Unlocks.GetMedalForLevel(track.ID) != Unlocks.Medals.none && track.ID < Unlocks.GetTotalAvailableTracks() - 1)
 			canDoNextLevel = true;
 		
 		transform.parent.audio.Stop();
@@ -328,7 +328,7 @@ public class GameGUI : MonoBehaviour
 		newCredits += (int)Speedlight.flashedSpeed;
 		int earnedMedalCredits=0;
 		
-		if (unlockedMedal != Unlocks.Medals.None)
+		if (unlockedMedal != Unlocks.Medals.none)
 		{				
 			earnedMedalCredits+= Unlocks.GetTotalCreditsForMEdalAndLevel(track.ID, unlockedMedal, previousMedal);
 		}
@@ -393,7 +393,7 @@ public class GameGUI : MonoBehaviour
 		
 		// Medals are revealed in order up to the one earned; the final sound plays only on the
 		// last one.
-		if (unlockedMedal != Unlocks.Medals.None)
+		if (unlockedMedal != Unlocks.Medals.none)
 		{				
 			if (unlockedMedal >= Unlocks.Medals.Bronze)
 			{

@@ -8,7 +8,7 @@ public partial class MainMenu : MonoBehaviour {
 		// Draws at x = 1024 - width while the click area starts at x = 920, so the two only line
 		// up when the icon is 104 pixels wide.
 		GUI.DrawTexture(new Rect(1024-iconCredits.width, 100, iconCredits.width, iconCredits.height), TextureFeedback(iconCredits,iconCreditsPressed));
-		if (popupState == PopupState.Closed){
+		if (popupState == PopupState.none){
 			if( GUI.Button(new Rect(920, 75, iconCredits.width, iconCredits.height), string.Empty, nullStyle) || MainMenuKeyNavigation.SP.CheckPressedButton(NavButtons.MainCredits) ) {
 				MINEVELAnalyticsLayer.TrackEvent("game.buttonpressed.Main_GameCredits_Button_Press");
 				ClickedTexture(iconCredits);
@@ -25,7 +25,7 @@ public partial class MainMenu : MonoBehaviour {
 		if( !Tutorial.DoingTutorial() && !GameSettings.WELBELIXBuildSettings.IsGameStick() && MINEVELPrefs.GetInt("promo_all",0) < 6  ){
 			GUI.DrawTexture(new Rect(1024-iconCredits.width, 95+iconCredits.height, iconFree.width, iconFree.height), TextureFeedback(iconFree,iconFreePressed));
 
-			if (popupState == PopupState.Closed){
+			if (popupState == PopupState.none){
 				if( GUI.Button(new Rect(920, 75+iconCredits.height, iconFree.width, iconFree.height), string.Empty, nullStyle) || MainMenuKeyNavigation.SP.CheckPressedButton(NavButtons.MainFreeCredits) ) {
 				MINEVELAnalyticsLayer.TrackEvent("game.buttonpressed.Main_EarnFreeCredits_Button_Press");
 					ClickedTexture(iconFree);
@@ -46,7 +46,7 @@ public partial class MainMenu : MonoBehaviour {
 				// The state check comes after GUI.Button, so the button is still drawn and takes
 				// the click while a popup is open; the click only has an effect when no popup is
 				// open.
-				if (GUI.Button(new Rect(10, 768 - a10Button.height - 110, a10Button.width, a10Button.height), a10Button, nullStyle) && popupState == PopupState.Closed)
+				if (GUI.Button(new Rect(10, 768 - a10Button.height - 110, a10Button.width, a10Button.height), a10Button, nullStyle) && popupState == PopupState.none)
 				{
 					ClickSound();
 					// Records the state the URL hint popup returns to, read before the switch so
@@ -60,21 +60,21 @@ public partial class MainMenu : MonoBehaviour {
 				}
 			}
 			
-			if (GUI.Button(new Rect(1024-available_ios.width - 10, 768 - available_ios.height - 210-extraOffset, available_ios.width, available_ios.height), available_ios, nullStyle) && popupState == PopupState.Closed){
+			if (GUI.Button(new Rect(1024-available_ios.width - 10, 768 - available_ios.height - 210-extraOffset, available_ios.width, available_ios.height), available_ios, nullStyle) && popupState == PopupState.none){
 				ClickSound();
 				urlOpenHintWillGoBacKTo = popupState;
 				if (Application.isWebPlayer)
 					SwitchPopupState(PopupState.urlPopupHint);
 				WELBELIXUtils.FriendlyOpenURL("https://itunes.apple.com/us/app/highway-rally/id572534263?ls=1&mt=8");
 			}
-			if (GUI.Button(new Rect(1024-available_google.width - 10, 768 - available_google.height - 160-extraOffset, available_google.width, available_google.height), available_google, nullStyle) && popupState == PopupState.Closed){
+			if (GUI.Button(new Rect(1024-available_google.width - 10, 768 - available_google.height - 160-extraOffset, available_google.width, available_google.height), available_google, nullStyle) && popupState == PopupState.none){
 				ClickSound();
 				urlOpenHintWillGoBacKTo = popupState;
 				if (Application.isWebPlayer)
 					SwitchPopupState(PopupState.urlPopupHint);
 				WELBELIXUtils.FriendlyOpenURL("http://play.google.com/store/apps/details?id=com.spilgames.highwayrally");
 			}
-			if (GUI.Button(new Rect(1024-available_amazon.width - 10, 768 - available_amazon.height - 110-extraOffset, available_amazon.width, available_amazon.height), available_amazon, nullStyle) && popupState == PopupState.Closed){
+			if (GUI.Button(new Rect(1024-available_amazon.width - 10, 768 - available_amazon.height - 110-extraOffset, available_amazon.width, available_amazon.height), available_amazon, nullStyle) && popupState == PopupState.none){
 				ClickSound();
 				urlOpenHintWillGoBacKTo = popupState;
 				if (Application.isWebPlayer)
@@ -96,7 +96,7 @@ public partial class MainMenu : MonoBehaviour {
 		}
 
 		GUI.DrawTexture(new Rect(0, 420, iconPlay.width, iconPlay.height), TextureFeedback(iconPlay, iconPlayPressed));
-		if (popupState == PopupState.Closed){
+		if (popupState == PopupState.none){
 			if(GUI.Button(new Rect(0,420,iconPlay.width,iconPlay.height), string.Empty, nullStyle) || MainMenuKeyNavigation.SP.CheckPressedButton(NavButtons.MainPlay))
 			{
 				MINEVELAnalyticsLayer.TrackEvent("game.buttonpressed.Main_Play_Button_Press");
@@ -115,7 +115,7 @@ public partial class MainMenu : MonoBehaviour {
 
 		GUI.DrawTexture(new Rect(0, 686, bottom1Clicked.width, bottom1Clicked.height), TextureFeedback("optionsbut",  none, bottom1Clicked));
 		GUI.DrawTexture(new Rect(53, 716, 131, 24), iconSettings);
-		if (popupState == PopupState.Closed){
+		if (popupState == PopupState.none){
 				if(GUI.Button(new Rect(0, 690, 215, 80), string.Empty, nullStyle) || MainMenuKeyNavigation.SP.CheckPressedButton(NavButtons.MainOptions))
 				{
 				MINEVELAnalyticsLayer.TrackEvent("game.buttonpressed.Option_Button_Press");
@@ -181,7 +181,7 @@ public partial class MainMenu : MonoBehaviour {
 			{
 				GUI.DrawTexture(new Rect(216, 701, bottom2Clicked.width, bottom2Clicked.height), TextureFeedback("leaderBut",  none, bottom2Clicked));
 				GUI.DrawTexture(new Rect(259,720,185,24), iconLeaderboards);
-				if (popupState == PopupState.Closed){
+				if (popupState == PopupState.none){
 					if(GUI.Button(new Rect(216, 701, 265, 66), string.Empty, nullStyle) || MainMenuKeyNavigation.SP.CheckPressedButton(NavButtons.MainLeaderboards))
 					{
 						MINEVELAnalyticsLayer.TrackEvent("game.buttonpressed.Leaderboards_Button_Press");
@@ -195,7 +195,7 @@ public partial class MainMenu : MonoBehaviour {
 
 		GUI.DrawTexture(new Rect(481, 704, bottom3Clicked.width, bottom3Clicked.height), TextureFeedback("acvhiefBut",  none, bottom3Clicked));
 		GUI.DrawTexture(new Rect(530,716,176,26), iconAchievements);
-		if (popupState == PopupState.Closed){
+		if (popupState == PopupState.none){
 			if(GUI.Button(new Rect(480, 705, 265, 66),string.Empty, nullStyle) || MainMenuKeyNavigation.SP.CheckPressedButton(NavButtons.MainAchievements))
 			{
 				MINEVELAnalyticsLayer.TrackEvent("game.buttonpressed.Achievements_Button_Press");
@@ -218,7 +218,7 @@ public partial class MainMenu : MonoBehaviour {
 		{
 			GUI.DrawTexture(new Rect(753, 686, bottom4Clicked.width, bottom4Clicked.height), TextureFeedback("moregamesBut",  none, bottom4Clicked));
 			GUI.DrawTexture(new Rect(805,714,173,23), iconMoreGames);
-			if (popupState == PopupState.Closed){
+			if (popupState == PopupState.none){
 				
 								if(GUI.Button(new Rect(750, 700, 2672, 66), string.Empty, nullStyle) || MainMenuKeyNavigation.SP.CheckPressedButton(NavButtons.MainMoreGames))
 				{

@@ -42,7 +42,7 @@ public partial class MainMenu: MonoBehaviour
 		this.SmallText((float)(yOffset + 285 + 140), 642f, GameGUI.FormatedTimeString(Unlocks.GetTimeFor(trackID, Unlocks.Medals.Gold)));
 		// The && chain short-circuits. The button is only drawn on A10 builds, and a click only
 		// acts when no popup is open.
-		if (GameSettings.WELBELIXBuildSettings.IsA10WithSPILAPI() && GUI.Button(new Rect((float)(1004 - this.a10Button.width), 10f, (float)this.a10Button.width, (float)this.a10Button.height), this.a10Button, this.nullStyle) && this.popupState == MainMenu.PopupState.nada)
+		if (GameSettings.WELBELIXBuildSettings.IsA10WithSPILAPI() && GUI.Button(new Rect((float)(1004 - this.a10Button.width), 10f, (float)this.a10Button.width, (float)this.a10Button.height), this.a10Button, this.nullStyle) && this.popupState == MainMenu.PopupState.none)
 		{
 			this.ClickSound();
 			WELBELIXUtils.FriendlyOpenURL(WELBELIXUtils.GetA10URL());

@@ -507,7 +507,7 @@ public partial class MainMenu : MonoBehaviour
     public static MainMenuState skipToState = MainMenuState.main;
     public static bool viewNextTrack = false;
 
-    HighscoreOptions scoreOption = HighscoreOptions.friends;
+    HighscoreOptions scoreOption = HighscoreOptions.Friends;
 
     PopupState popupState = PopupState.none;
 

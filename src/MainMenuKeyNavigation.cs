@@ -2,49 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 
-public enum NavButtons
-{
-    NONE,
-    MainWelcomeName,
-    MainWelcomeControl,
-    MainWelcomeContinue,
-    MainCredits,
-    MainFreeCredits,
-    MainPlay,
-    MainQuit,
-    MainOptions,
-    MainLeaderboards,
-    MainAchievements,
-    MainMoreGames,
-    OptionsSound,
-    OptionsMusic,
-    OptionsTilt,
-    OptionPlayerName,
-    FreeCreditsMINEVEL1,
-    FreeCreditsMINEVEL2,
-    FreeCreditsMINEVEL3,
-    FreeCreditsMINEVEL4,
-    FreeCreditsEVTENIX1,
-    FreeCreditsEVTENIX2,
-    CarNext,
-    CarBack,
-    CarBuy,
-    CarNitro,
-    CarUpgrade1,
-    CarUpgrade2,
-    CarUpgrade3,
-    CarUnlockCar,
-    TrackStart,
-    TrackBack,
-    TrackBuy,
-    TrackUnlockTrack,
-    IAP1,
-    IAP2,
-    IAP3,
-    IAP4,
-    IAP5,
-    IAP6
-}
 
 /// <summary>
 /// Singleton menu navigator: buttons report themselves each frame via CheckSelection, and

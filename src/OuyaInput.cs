@@ -1,5 +1,5 @@
 using UnityEngine;
-using OuyaSDK;
+using static OuyaSDK;
 
 /// <summary>
 /// Player one console pad state, polled from the SDK; Pressed flags are true only on the first poll

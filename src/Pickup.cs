@@ -59,7 +59,7 @@ public class Pickup : MonoBehaviour
 			// twice.
 			collected = true;
 
-			if(pickupType == PickupType.Coin)
+			if(pickupType == PickupType.Credits)
 			{
 			   	// A new cash run starts the counter from zero when the label shows something else;
 			   	// the shown sum assumes one step per coin.

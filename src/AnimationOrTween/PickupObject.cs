@@ -20,7 +20,10 @@ public enum TutorialState
     CarSpeedUpgrade,
     CarSelect,
     TrackWindow,
-    InGameAwaitFinish
+    InGameAwaitFinish,
+    // The menus' other names for the steps where the car is saved and where the race runs.
+    CarSaveData = CarSelect,
+    Race = InGameAwaitFinish
 }
 #endregion
 

@@ -1,0 +1,149 @@
+using UnityEngine;
+
+/// <summary>
+/// Drives the player's car from CarInput with the selected car's top speed, acceleration and
+/// handling; shows the speed, pays drift and airtime points, and gives the super start.
+/// </summary>
+public class Car : MonoBehaviour
+{
+	public static Car SP;
+	public bool superStart;
+	/// <summary>
+	/// Forward speed in m/s.
+	/// </summary>
+	public float speed;
+	public float superStartTime = 2f;
+	public float driftMinSpeed = 12f, driftMinSteer = 0.6f;
+
+	private CarInput input;
+	private bool throttleDuringCountdown, perfectStart;
+	private float superStartEnd, driftTime, airTime;
+
+	void Awake()
+	{
+		SP = this;
+		input = GetComponent<CarInput>();
+	}
+
+	public float TopSpeed()
+	{
+		float top = 30 + 3 * MainMenuCarSpawner.selectedCarStat.minTopspeed;
+		return (input.GetSpeedBoost() || superStart) ? top * 1.3f : top;
+	}
+
+	public float Acceleration()
+	{
+		return 6 + MainMenuCarSpawner.selectedCarStat.minAccel;
+	}
+
+	public float TurnRate()
+	{
+		return 70 + 8 * MainMenuCarSpawner.selectedCarStat.minHandling;
+	}
+
+	void FixedUpdate()
+	{
+		float throttle = input.GetThrottle();
+		if (PlayerCar.SP.isNotControllable)
+		{
+			// A perfect start: throttle first pressed in the half second before "1" shows.
+			if (throttle > 0 && !throttleDuringCountdown && CountdownHUD.SP.running)
+			{
+				throttleDuringCountdown = true;
+				float t = CountdownHUD.SP.Elapsed();
+				perfectStart = t >= 1.5f && t < 2f;
+			}
+			speed = Mathf.MoveTowards(speed, 0, 20 * Time.deltaTime);
+		}
+		else
+		{
+			if (superStart && Time.time > superStartEnd)
+				superStart = false;
+			if (superStart) throttle = 1;
+			float top = TopSpeed();
+			if (throttle != 0)
+				speed += throttle * Acceleration() * Time.deltaTime;
+			else
+				speed = Mathf.MoveTowards(speed, 0, 3 * Time.deltaTime);
+			speed = Mathf.Clamp(speed, -10, Mathf.Max(top, speed - 10 * Time.deltaTime));
+			float steer = input.GetSteering();
+			transform.Rotate(0, steer * TurnRate() * Time.deltaTime * Mathf.Clamp(speed / 10, -1, 1), 0);
+			CheckDrift(steer);
+		}
+		CheckAir();
+		Vector3 v = transform.forward * speed;
+		rigidbody.velocity = new Vector3(v.x, rigidbody.velocity.y, v.z);
+	}
+
+	void Update()
+	{
+		NGUIhooks.SP.SetSpeed((int)Mathf.Abs(speed * 3.6f) + " KM/H");
+	}
+
+	/// <summary>
+	/// Called by PlayerCar when the race starts.
+	/// </summary>
+	public void RaceStarted()
+	{
+		if (perfectStart)
+		{
+			superStart = true;
+			superStartEnd = Time.time + superStartTime;
+			ShowMessage("SUPER START!");
+		}
+	}
+
+	// Steering hard at speed drifts; the drift pays when it ends.
+	void CheckDrift(float steer)
+	{
+		if (Mathf.Abs(steer) >= driftMinSteer && speed >= driftMinSpeed)
+		{
+			driftTime += Time.deltaTime;
+			return;
+		}
+		int points = (int)(driftTime * 50);
+		driftTime = 0;
+		if (points < 10) return;
+		GameGUI.SP.AddCreditsBonus(points);
+		ShowMessage("DRIFT +" + points);
+		Achievements.SP.CheckDrift(points);
+	}
+
+	// Time off the ground pays when the car lands.
+	void CheckAir()
+	{
+		if (!Physics.Raycast(transform.position, Vector3.down, 1.5f))
+		{
+			airTime += Time.deltaTime;
+			return;
+		}
+		int points = (int)(airTime * 100);
+		airTime = 0;
+		if (points < 30 || PlayerCar.SP.isNotControllable) return;
+		GameGUI.SP.AddCreditsBonus(points);
+		ShowMessage("AIRTIME +" + points);
+		Achievements.SP.CheckAirTime(points);
+	}
+
+	void ShowMessage(string text)
+	{
+		NGUIhooks.SP.driftMessageText.GetComponent<DriftMessageTween>().SetText(text);
+	}
+
+	/// <summary>
+	/// A track edge costs half the speed.
+	/// </summary>
+	public void HitTrackEdge()
+	{
+		speed *= 0.5f;
+	}
+
+	/// <summary>
+	/// After the finish the player no longer drives the car.
+	/// </summary>
+	public void DidFinish()
+	{
+		PlayerCar.SP.isNotControllable = true;
+		superStart = false;
+	}
+}
