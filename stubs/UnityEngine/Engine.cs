@@ -115,12 +115,14 @@ namespace UnityEngine
 			try { result = m.Invoke(mb, args); }
 			catch (TargetInvocationException e)
 			{
-				Debug.LogError(e.InnerException.GetType().Name + ": " + e.InnerException.Message + " in " + mb.GetType().Name + "." + name + "\n" + e.InnerException.StackTrace);
+				Debug.LogError(e.InnerException.GetType().Name + ": " + e.InnerException.Message + " in " + mb.GetType().Name + "." + name + " " + Where(e.InnerException));
 				return true;
 			}
 			if (result is IEnumerator) StartCoroutine(mb, (IEnumerator)result, name);
 			return true;
 		}
+
+		static string Where(Exception e) { return (e.StackTrace ?? "").Split('\n')[0].Trim(); }
 
 		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string method)
 		{
@@ -142,7 +144,7 @@ namespace UnityEngine
 				try { more = top.MoveNext(); }
 				catch (Exception e)
 				{
-					Debug.LogError(e.GetType().Name + ": " + e.Message + " in coroutine of " + c.owner.GetType().Name + "\n" + e.StackTrace);
+					Debug.LogError(e.GetType().Name + ": " + e.Message + " in coroutine of " + c.owner.GetType().Name + " " + Where(e));
 					more = false; c.stack.Clear();
 				}
 				if (!more) { c.stack.Pop(); continue; }
@@ -274,7 +276,7 @@ namespace UnityEngine
 
 		// Loads a registered scene at once: the old scene's objects go (but those kept on load), the
 		// new scene's objects all exist before the first Awake, then OnLevelWasLoaded goes to all.
-		internal static void LoadScene(int index)
+		public static void LoadScene(int index)
 		{
 			foreach (GameObject go in objects.ToArray())
 				if (go && go.transform.parent == null && !go.keepOnLoad) DestroyNow(go);

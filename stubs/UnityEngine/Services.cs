@@ -294,7 +294,7 @@ namespace UnityEngine
 	{
 		public static Object Make(Type type, string name)
 		{
-			Object o = type == typeof(Texture) || type == typeof(Texture2D) ? new Texture2D(64, 64) : (Object)Activator.CreateInstance(type);
+			Object o = type == typeof(RenderTexture) ? new RenderTexture(64, 64, 0) : type == typeof(Texture) || type == typeof(Texture2D) ? new Texture2D(64, 64) : (Object)Activator.CreateInstance(type);
 			o.name = name;
 			return o;
 		}
