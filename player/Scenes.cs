@@ -33,7 +33,6 @@ public static class Scenes
 		return go;
 	}
 
-	static int arraySize;
 	// Public asset fields left empty get blank placeholders named after the field; arrays get
 	// `size` entries. Component fields named in `children` get a child of that name and type.
 	public static void Fill(Component c, int size = 1, params string[] children)

@@ -1,0 +1,89 @@
+// The rules the jobs rest on, through the game's own code with no scene.
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+public class RulesTests
+{
+	public RulesTests()
+	{
+		PlayerPrefs.path = Path.GetTempFileName();
+		PlayerPrefs.Reload();
+		Engine.Reset();
+		Unlocks.trackData = new Dictionary<int, TrackData>();
+		for (int i = 0; i < 26; i++)
+			Unlocks.trackData[i] = new TrackData(i, i, "T" + i, "T" + i, false, 500 * i, 60, 50, 40, "", "", "", "", "");
+	}
+
+	[Fact]
+	public void MedalForTimeTakesTheBestTierItReaches()
+	{
+		Assert.Equal(Unlocks.Medals.Gold, Unlocks.GetMedalForLevelAndTime(3, 40));
+		Assert.Equal(Unlocks.Medals.Silver, Unlocks.GetMedalForLevelAndTime(3, 40.01f));
+		Assert.Equal(Unlocks.Medals.Bronze, Unlocks.GetMedalForLevelAndTime(3, 60));
+		Assert.Equal(Unlocks.Medals.none, Unlocks.GetMedalForLevelAndTime(3, 60.01f));
+	}
+
+	[Fact]
+	public void MedalCashPaysEachTierSkippedOnce()
+	{
+		Assert.Equal(2500, Unlocks.GetCreditsForMEdalAndLevel(4, Unlocks.Medals.Gold));
+		Assert.Equal(1500, Unlocks.GetCreditsForMEdalAndLevel(4, Unlocks.Medals.Silver));
+		Assert.Equal(1000, Unlocks.GetCreditsForMEdalAndLevel(4, Unlocks.Medals.Bronze));
+		Assert.Equal(5000, Unlocks.GetTotalCreditsForMEdalAndLevel(4, Unlocks.Medals.Gold, Unlocks.Medals.none));
+		Assert.Equal(2500, Unlocks.GetTotalCreditsForMEdalAndLevel(4, Unlocks.Medals.Gold, Unlocks.Medals.Silver));
+		Assert.Equal(0, Unlocks.GetTotalCreditsForMEdalAndLevel(4, Unlocks.Medals.Gold, Unlocks.Medals.Gold));
+	}
+
+	[Fact]
+	public void LocalTopTenKeepsTheTenFastestAndTheBestTime()
+	{
+		float[] times = { 50, 45, 70, 45, 61, 62, 63, 64, 65, 66, 67, 40 };
+		foreach (float t in times) Unlocks.AddToRankedList(2, t);
+		List<Unlocks.ScoreEntry> top = Unlocks.GetLocalTop10(Unlocks.trackData[2]);
+		Assert.Equal(10, top.Count);
+		Assert.Equal(new float[] { 40, 45, 45, 50, 61, 62, 63, 64, 65, 66 }, top.ConvertAll(e => e.time).ToArray());
+		Assert.Equal(40, Unlocks.GetBestTimeForLevel(Unlocks.trackData[2]));
+	}
+
+	[Fact]
+	public void TimeIsShownAsMinutesSecondsHundredths()
+	{
+		Assert.Equal("01:15.45", GameGUI.FormatedTimeString(75.456f));
+		Assert.Equal("00:00.00", GameGUI.FormatedTimeString(0));
+		Assert.Equal("10:00.50", GameGUI.FormatedTimeString(600.5f));
+	}
+
+	[Fact]
+	public void PayingRefusesAShortBalanceAndLeavesIt()
+	{
+		WELBELIXUtils.ReceiveCredits(300);
+		Assert.False(WELBELIXUtils.PayCredits(301));
+		Assert.Equal(300, WELBELIXUtils.GetCredits());
+		Assert.True(WELBELIXUtils.PayCredits(300));
+		Assert.Equal(0, WELBELIXUtils.GetCredits());
+	}
+
+	[Fact]
+	public void PackNamesDifferOnlyForPackThreeOnIPhone()
+	{
+		Application.platform = RuntimePlatform.LinuxPlayer;
+		new GameObject("iap").AddComponent<M2HIAP>();
+		Assert.Equal(new[] { "stacksofcash", "apileofcash", "abriefcaseofcash", "alotofcash", "morecash", "vaultfullofcash" }, M2HIAP.IAPNames);
+		Application.platform = RuntimePlatform.IPhonePlayer;
+		new GameObject("iap").AddComponent<M2HIAP>();
+		Assert.Equal("alotofcash2", M2HIAP.IAPNames[3]);
+		Application.platform = RuntimePlatform.LinuxPlayer;
+	}
+
+	[Fact]
+	public void TutorialRunsItsSixStepsInOrderThenIsSaved()
+	{
+		Tutorial.StartTut();
+		List<int> steps = new List<int>();
+		while (Tutorial.DoingTutorial()) { steps.Add((int)Tutorial.state); Tutorial.NextTut(); }
+		Assert.Equal(new[] { 1, 2, 3, 4, 5, 6 }, steps);
+		Assert.True(Tutorial.HasFinishedTutorial());
+	}
+}

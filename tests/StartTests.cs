@@ -1,0 +1,17 @@
+using Xunit;
+
+public class StartTests
+{
+	// J1: the preloader shows its splash, then the main menu loads after 3.3 s on the desktop.
+	[Fact]
+	public void PreloaderShowsSplashThenLoadsMainMenu()
+	{
+		string output = Play.Run("wait 1\nshow\nwait 2.2\nshow\nwait 0.3\nshow\n");
+		string[] screens = output.Split("--- screen");
+		Assert.Contains("(level 0 Preloader)", screens[1]);
+		Assert.Contains("guitexture logo1", screens[1]);
+		Assert.Contains("(level 0 Preloader)", screens[2]);
+		Assert.Contains("(level 1 MainMenu)", screens[3]);
+		Assert.Contains("Game progress:", screens[3]);
+	}
+}
