@@ -34,9 +34,11 @@ public static class Scenes
 	}
 
 	// Public asset fields left empty get blank placeholders named after the field; arrays get
-	// `size` entries. Component fields named in `children` get a child of that name and type.
+	// `size` entries. Component fields named in `children` (all, for "*") get a child of that
+	// name and type.
 	public static void Fill(Component c, int size = 1, params string[] children)
 	{
+		bool all = children.Contains("*");
 		foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
 		{
 			Type t = f.FieldType;
@@ -51,8 +53,8 @@ public static class Scenes
 				for (int i = 0; i < a.Length; i++) if (a.GetValue(i) == null) a.SetValue(Placeholder.Make(t.GetElementType(), f.Name + i), i);
 				f.SetValue(c, a);
 			}
-			else if (children.Contains(f.Name) && typeof(Component).IsAssignableFrom(t) && (v == null || !(UnityEngine.Object)v))
-				f.SetValue(c, t == typeof(Transform) ? Make(c.transform, f.Name).transform : Make(c.transform, f.Name, t).GetComponent(t));
+			else if ((all || children.Contains(f.Name)) && (typeof(Component).IsAssignableFrom(t) || t == typeof(GameObject)) && (v == null || !(UnityEngine.Object)v))
+				f.SetValue(c, t == typeof(GameObject) ? Make(c.transform, f.Name) : t == typeof(Transform) ? (object)Make(c.transform, f.Name).transform : Make(c.transform, f.Name, t).GetComponent(t));
 		}
 	}
 
