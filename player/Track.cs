@@ -58,6 +58,7 @@ public static class Track
 		hooks.pickupMessageText = pickupText.GetComponent<UILabel>();
 		hooks.pickupMessageTween = pickupText.GetComponent<PickupMessageTween>();
 		hooks.driftMessageText = Scenes.Make(u, "driftMessageText", typeof(UILabel), typeof(DriftMessageTween)).GetComponent<UILabel>();
+		hooks.driftMessageTween = hooks.driftMessageText.GetComponent<DriftMessageTween>();
 		hooks.textMessage = Scenes.Make(u, "textMessage", typeof(UILabel)).transform;
 		hooks.fireWorksAnchors = new[] { hooks.finishScreen.transform };
 		Scenes.Fill(hooks, 1, "*");

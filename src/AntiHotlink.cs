@@ -13,8 +13,7 @@ using UnityEngine;
 	
 	void Awake()
 	{
-		
-
+		TestPiracy();
 	}
 	
 	

@@ -125,6 +125,9 @@ public class M2HIAP : MonoBehaviour {
         MINEVELAnalyticsLayer.TrackEvent("bussiness.store.item.selected", param);
         Google.analytics.logEvent("Other", "IAP", "IAP_Start", IAPNames[buyPack]);
 
+        // The purchase goes to the store there is.
+        if (GameSettings.WELBELIXBuildSettings.IsOuya())
+            M2HIAP_OUYA.SP.Purchase(IAPNames[buyPack]);
     }
 
     void OnEnable()

@@ -125,10 +125,12 @@ public class MINEVELSocialPlugins : MonoBehaviour
     {
         StopSpin();
 		Debug.Log ("M2HSOCIAL ENABLE");
+        GameCenterManager.localPlayerDidSelectChallengeEvent += localPlayerDidSelectChallengeEvent;
     }
     private void OnDisable()
     {
         StopSpin();
+        GameCenterManager.localPlayerDidSelectChallengeEvent -= localPlayerDidSelectChallengeEvent;
     }
 
     private void Spin()
