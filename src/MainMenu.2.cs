@@ -113,6 +113,19 @@ public partial class MainMenu : MonoBehaviour {
 			DrawSelected(new Vector2(0,420),iconPlaySelected, NavButtons.MainPlay);
 		}
 
+		// The quit button sits between Play and Options, as in the navigation table.
+		GUI.DrawTexture(new Rect(0, 540, iconQuit.width, iconQuit.height), TextureFeedback(iconQuit, iconQuitPressed));
+		if (popupState == PopupState.none){
+			if(GUI.Button(new Rect(0, 540, iconQuit.width, iconQuit.height), string.Empty, nullStyle) || MainMenuKeyNavigation.SP.CheckPressedButton(NavButtons.MainQuit))
+			{
+				MINEVELAnalyticsLayer.TrackEvent("game.buttonpressed.Main_Quit_Button_Press");
+				ClickedTexture(iconQuit);
+				ClickSound();
+				StartCoroutine(DelayedQuitApplication());
+			}
+			DrawSelected(new Vector2(0,540),iconQuitPressed, NavButtons.MainQuit);
+		}
+
 		GUI.DrawTexture(new Rect(0, 686, bottom1Clicked.width, bottom1Clicked.height), TextureFeedback("optionsbut",  none, bottom1Clicked));
 		GUI.DrawTexture(new Rect(53, 716, 131, 24), iconSettings);
 		if (popupState == PopupState.none){

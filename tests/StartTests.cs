@@ -14,4 +14,14 @@ public class StartTests
 		Assert.Contains("(level 1 MainMenu)", screens[3]);
 		Assert.Contains("Game progress:", screens[3]);
 	}
+
+	// J10: the quit button on the main screen quits the desktop game after 0.2 s.
+	[Fact]
+	public void QuitButtonQuitsTheDesktopGameAfterAFifthOfASecond()
+	{
+		string output = Play.Run("wait 4\nclick 390 600\nwait 0.5\nclick 30 570\nwait 0.1\nshow\nwait 0.2\nshow\n");
+		Assert.Contains("[quit]", output);
+		Assert.True(output.IndexOf("--- screen") < output.IndexOf("[quit]"));
+		Assert.Single(output.Split("--- screen"), s => s.Contains("MainMenu"));
+	}
 }
