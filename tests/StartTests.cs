@@ -22,6 +22,6 @@ public class StartTests
 		string output = Play.Run("wait 4\nclick 390 600\nwait 0.5\nclick 30 570\nwait 0.1\nshow\nwait 0.2\nshow\n");
 		Assert.Contains("[quit]", output);
 		Assert.True(output.IndexOf("--- screen") < output.IndexOf("[quit]"));
-		Assert.Single(output.Split("--- screen"), s => s.Contains("MainMenu"));
+		Assert.Equal(2, output.Split("--- screen").Length);
 	}
 }
