@@ -360,11 +360,5 @@ namespace UnityEngine
 			int frames = Mathf.RoundToInt(seconds / FrameTime);
 			for (int i = 0; i < frames && !quit; i++) Frame();
 		}
-
-		// Sends a message to every live behaviour, as the engine does for application events.
-		public static void Broadcast(string message, object arg)
-		{
-			foreach (MonoBehaviour mb in Live()) Call(mb, message, arg, true);
-		}
 	}
 }

@@ -96,7 +96,6 @@ namespace UnityEngine
 
 		// The start types into the focused text field: the next frame's TextField returns the text.
 		public static void Type(string text) { typed = text; }
-		public static string Focused { get { return focused; } }
 
 		internal static void Reset() { drawn.Clear(); lastFrame.Clear(); scrolls.Clear(); matrix = Matrix4x4.identity; focused = typed = nextName = null; currentSkin = null; color = Color.white; }
 		internal static void BeginFrame()
