@@ -115,7 +115,12 @@ public static class Scenes
 		m.carCamera = cam.GetComponent<Camera>();
 		m.iconLevelSelect = new Texture2D[tracks]; m.levelScreenshot = new Texture2D[tracks]; m.trackSelect_HighwayNames = new Texture2D[tracks];
 		m.carSelect_CarNames = new Texture2D[cars]; m.medals = new Texture2D[4]; m.buyCredits_ribbon = new Texture2D[6];
-		Fill(m, 1, "camCalculate_Target", "camCalculate_RotateRoot");
+		Fill(m);
+		// The camera orbits the car: the root pitches, the target sits 8 m behind it.
+		m.camCalculate_RotateRoot = Make(go.transform, "camCalculate_RotateRoot").transform;
+		m.camCalculate_RotateRoot.position = new Vector3(0, 0.5f, 0);
+		m.camCalculate_Target = Make(m.camCalculate_RotateRoot, "camCalculate_Target").transform;
+		m.camCalculate_Target.localPosition = new Vector3(0, 0, -8);
 		foreach (string plane in new[] { "bgImagePlane", "bgImagePlane2", "bgDotted" })
 			typeof(MainMenu).GetField(plane).SetValue(m, Make(go.transform, plane, typeof(MeshRenderer)).transform);
 		foreach (string plane in new[] { "blackPixPlane", "blackPixPlane2", "carSelectCircle" })

@@ -114,9 +114,11 @@ namespace UnityEngine
 			return v;
 		}
 		public static float GetAxis(string name) { return GetAxisRaw(name); }
-		public static bool GetButton(string name) { return Find(name).pos.Any(held.Contains); }
-		public static bool GetButtonDown(string name) { return Find(name).pos.Any(GetKeyDown); }
-		public static bool GetButtonUp(string name) { return Find(name).pos.Any(GetKeyUp); }
+		// A button is either key of its axis, as with the engine's key axes.
+		static IEnumerable<KeyCode> Buttons(string name) { Axis a = Find(name); return a.pos.Concat(a.neg); }
+		public static bool GetButton(string name) { return Buttons(name).Any(held.Contains); }
+		public static bool GetButtonDown(string name) { return Buttons(name).Any(GetKeyDown); }
+		public static bool GetButtonUp(string name) { return Buttons(name).Any(GetKeyUp); }
 		public static bool GetKey(KeyCode k) { return held.Contains(k); }
 		public static bool GetKeyDown(KeyCode k) { return held.Contains(k) && !wasHeld.Contains(k); }
 		public static bool GetKeyUp(KeyCode k) { return !held.Contains(k) && wasHeld.Contains(k); }
