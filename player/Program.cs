@@ -84,6 +84,8 @@ public static class Program
 			if (d.kind != "texture" || d.text != "") Console.WriteLine(d.kind + " " + d.rect + " " + d.text.Replace("\n", "\\n"));
 		foreach (UILabel l in UnityEngine.Object.FindObjectsOfType<UILabel>())
 			if (l.enabled && l.text != "") Console.WriteLine("label " + PathOf(l.transform) + " " + l.text.Replace("\n", "\\n"));
+		foreach (UISprite s in UnityEngine.Object.FindObjectsOfType<UISprite>())
+			if (s.enabled) Console.WriteLine("sprite " + PathOf(s.transform) + " at (" + s.transform.localPosition.x.ToString("0") + ", " + s.transform.localPosition.y.ToString("0") + ")" + (s is UIFilledSprite ? " fill " + ((UIFilledSprite)s).fillAmount.ToString("0.00") : ""));
 		Console.WriteLine("---");
 	}
 

@@ -2,6 +2,7 @@
 // player's car, and the track itself with its road, terrain, checkpoints, pick-ups and speed camera.
 // The road runs north along z from the start line; checkpoints stand across it every 200 m.
 using System;
+using System.Reflection;
 using UnityEngine;
 
 public static class Track
@@ -61,13 +62,24 @@ public static class Track
 		hooks.driftMessageTween = hooks.driftMessageText.GetComponent<DriftMessageTween>();
 		hooks.textMessage = Scenes.Make(u, "textMessage", typeof(UILabel)).transform;
 		hooks.fireWorksAnchors = new[] { hooks.finishScreen.transform };
+		// The finish, just-finished and pause widgets sit in their panels, which start hidden.
+		Place(hooks, "FinishScreen/", "FinishScreen_Time", "FinishScreen_CreditsEarned", "Label_CreditsNewEarned", "BronzeTime", "SilverTime", "GoldTime", "bronzeMedal", "silverMedal", "goldMedal",
+			"FinishScreen_TotalCredits", "FinishScreen_BestTime", "FinishScreen_BestTimeIcon", "FinishScreen_MedalSprite", "finishScreen1Next", "finishScreen1Retry", "finishScreen2Garage", "finishScreen2Retry");
+		Place(hooks, "JustFinished/", "Finished", "FinishedBG", "FinishedFlags");
+		Place(hooks, "PauseScreen/", "OptionsSoundOFF", "OptionsSoundON", "OptionsTiltON", "OptionsMusicON");
 		Scenes.Fill(hooks, 1, "*");
+		// The minimap's corners: the locators of the track's two corners.
+		hooks.Locator1.transform.localPosition = new Vector3(-100, -100, 0);
+		hooks.Locator2.transform.localPosition = new Vector3(100, 100, 0);
+		// Shown only when the race turns them on.
+		hooks.wrongWay.enabled = hooks.flamesLeft.enabled = hooks.flamesRight.enabled = hooks.photoFlash.enabled = false;
 
 		// The player's car on the start line.
 		GameObject car = new GameObject("PlayerCar");
 		car.tag = "Player";
 		car.transform.position = new Vector3(0, 0.7f, 0);
-		car.AddComponent<Rigidbody>();
+		car.AddComponent<Rigidbody>().mass = 1200;
+		car.AddComponent<AudioSource>();
 		car.AddComponent<BoxCollider>().size = new Vector3(2, 1.4f, 4);
 		foreach (Type t in new[] { typeof(SoundController), typeof(PlayerCar), typeof(Car), typeof(CarInput), typeof(CrashController), typeof(RecordCar) })
 			Scenes.Fill(car.AddComponent(t), 1, "particles");
@@ -88,9 +100,21 @@ public static class Track
 			Scenes.Fill(pickup.GetComponent<Pickup>());
 			Scenes.Make(pickup.transform, "Graphic", typeof(MeshRenderer));
 		}
+		Box(track.transform, "ToiletMesh", new Vector3(6, 1, 300), new Vector3(1, 2, 1), false);
 		Box(track.transform, "SpeedCamera", new Vector3(0, 1, 450), new Vector3(20, 4, 1), true, typeof(Speedlight));
 		new GameObject("WorldPosForLocator1").transform.position = new Vector3(-50, 0, 0);
 		new GameObject("WorldPosForLocator2").transform.position = new Vector3(50, 0, Length);
+	}
+
+	// Fields of the hooks named `names`, made under `panel`.
+	static void Place(NGUIhooks hooks, string panel, params string[] names)
+	{
+		foreach (string name in names)
+		{
+			FieldInfo f = typeof(NGUIhooks).GetField(name);
+			GameObject go = Scenes.Make(hooks.transform, panel + name, f.FieldType == typeof(GameObject) ? new Type[0] : new[] { f.FieldType });
+			f.SetValue(hooks, f.FieldType == typeof(GameObject) ? go : (object)go.GetComponent(f.FieldType));
+		}
 	}
 
 	// The car collides with an object at a speed, as the physics would report it.

@@ -57,6 +57,8 @@ public class Car : MonoBehaviour
 		}
 		else
 		{
+			// What the track left of last step's speed: a wall stops the car.
+			speed = Mathf.Min(speed, Vector3.Dot(rigidbody.velocity, transform.forward));
 			if (superStart && Time.time > superStartEnd)
 				superStart = false;
 			if (superStart) throttle = 1;

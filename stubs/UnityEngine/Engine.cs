@@ -145,7 +145,7 @@ namespace UnityEngine
 				catch (Exception e)
 				{
 					Debug.LogError(e.GetType().Name + ": " + e.Message + " in coroutine of " + c.owner.GetType().Name + " " + Where(e));
-					more = false; c.stack.Clear();
+					c.stack.Clear(); break;
 				}
 				if (!more) { c.stack.Pop(); continue; }
 				object y = top.Current;

@@ -283,7 +283,8 @@ namespace UnityEngine
 	{
 		public static Vector3 gravity = new Vector3(0, -9.81f, 0);
 		static HashSet<KeyValuePair<Collider, Collider>> touching = new HashSet<KeyValuePair<Collider, Collider>>();
-		internal static void Reset() { touching.Clear(); gravity = new Vector3(0, -9.81f, 0); }
+		static HashSet<KeyValuePair<Collider, Collider>> colliding = new HashSet<KeyValuePair<Collider, Collider>>();
+		internal static void Reset() { touching.Clear(); colliding.Clear(); gravity = new Vector3(0, -9.81f, 0); }
 
 		static IEnumerable<Collider> Colliders()
 		{
@@ -292,8 +293,9 @@ namespace UnityEngine
 					foreach (Collider c in go.components.OfType<Collider>()) if (c && c.enabled) yield return c;
 		}
 
-		// One fixed step: each body moves by its velocity, falls, rests on the colliders below it and
-		// enters and leaves trigger colliders.
+		// One fixed step: each body moves by its velocity, falls, rests on the colliders below it, is
+		// stopped by the sides of the others (colliding on the first touch), and enters and leaves
+		// trigger colliders.
 		internal static void Step(float dt)
 		{
 			List<Collider> all = Colliders().ToList();
@@ -311,6 +313,8 @@ namespace UnityEngine
 				{
 					if (c.isTrigger || own.Contains(c)) continue;
 					Bounds g = c.bounds;
+					KeyValuePair<Collider, Collider> pair = new KeyValuePair<Collider, Collider>(own[0], c);
+					Vector3 before = body.velocity;
 					bool overX = b.min.x < g.max.x && b.max.x > g.min.x && b.min.z < g.max.z && b.max.z > g.min.z;
 					// Resting: the body's bottom went at most half its height into the top of the collider.
 					if (overX && b.min.y <= g.max.y && b.min.y >= g.max.y - Math.Max(0.5f, b.size.y * 0.5f) && body.velocity.y <= 0)
@@ -319,7 +323,21 @@ namespace UnityEngine
 						body.velocity = new Vector3(body.velocity.x, 0, body.velocity.z);
 						body.grounded = true;
 						b = own[0].bounds;
+						Collide(pair, before, Vector3.up);
 					}
+					else if (Overlap(b, g, 0) > 0.01f && Overlap(b, g, 1) > 0.01f && Overlap(b, g, 2) > 0.01f)
+					{
+						// Against its side: pushed back out along the shallower level axis, losing that speed.
+						int axis = Overlap(b, g, 0) < Overlap(b, g, 2) ? 0 : 2;
+						Vector3 normal = Vector3.zero;
+						normal[axis] = b.center[axis] < g.center[axis] ? -1 : 1;
+						body.transform.position += normal * Overlap(b, g, axis);
+						if (Vector3.Dot(body.velocity, normal) < 0) body.velocity -= normal * Vector3.Dot(body.velocity, normal);
+						b = own[0].bounds;
+						Collide(pair, before, normal);
+					}
+					else if (Overlap(b, g, 0) < -0.05f || Overlap(b, g, 1) < -0.05f || Overlap(b, g, 2) < -0.05f)
+						colliding.Remove(pair);
 				}
 				foreach (Collider trigger in all.Where(c => c.isTrigger && !own.Contains(c)))
 				{
@@ -330,6 +348,18 @@ namespace UnityEngine
 				}
 			}
 			touching.RemoveWhere(p => !p.Key || !p.Value);
+			colliding.RemoveWhere(p => !p.Key || !p.Value);
+		}
+
+		static float Overlap(Bounds a, Bounds b, int axis) { return Math.Min(a.max[axis], b.max[axis]) - Math.Max(a.min[axis], b.min[axis]); }
+
+		// A body's first touch of a collider is a collision its object hears of, as the engine reports it.
+		static void Collide(KeyValuePair<Collider, Collider> pair, Vector3 velocity, Vector3 normal)
+		{
+			if (!colliding.Add(pair)) return;
+			Collision c = new Collision { collider = pair.Value, relativeVelocity = -velocity };
+			c.contacts = new[] { new ContactPoint { point = pair.Key.bounds.center, normal = normal, thisCollider = pair.Key, otherCollider = pair.Value } };
+			pair.Key.attachedRigidbody.gameObject.SendMessage("OnCollisionEnter", c, SendMessageOptions.DontRequireReceiver);
 		}
 
 		// A collider enters a trigger: both sides hear of it, as the engine tells them.
