@@ -62,7 +62,11 @@ public static class Program
 			case "release": Input.SetKey(Key(a[1]), false); break;
 			case "type": GUI.Type(rest); Frames(1); break;
 			case "pad": Input.PlugPad("Game pad"); break;
-			case "send": Find(a[1]).SendMessage(a[2], SendMessageOptions.DontRequireReceiver); Frames(1); break;
+			case "send":
+				if (a.Length > 3) Find(a[1]).SendMessage(a[2], bool.Parse(a[3]), SendMessageOptions.DontRequireReceiver);
+				else Find(a[1]).SendMessage(a[2], SendMessageOptions.DontRequireReceiver);
+				Frames(1);
+				break;
 			case "enter":
 				Physics.Enter(GameObject.FindGameObjectWithTag("Player").GetComponent<Collider>(), Find(rest).GetComponent<Collider>());
 				Frames(1);

@@ -62,12 +62,13 @@ public class Car : MonoBehaviour
 			if (superStart && Time.time > superStartEnd)
 				superStart = false;
 			if (superStart) throttle = 1;
-			float top = TopSpeed();
+			// Above the top speed (the boost ended) the car slows by 10 m/s a second.
+			float cap = Mathf.Max(TopSpeed(), speed - 10 * Time.deltaTime);
 			if (throttle != 0)
 				speed += throttle * Acceleration() * Time.deltaTime;
 			else
 				speed = Mathf.MoveTowards(speed, 0, 3 * Time.deltaTime);
-			speed = Mathf.Clamp(speed, -10, Mathf.Max(top, speed - 10 * Time.deltaTime));
+			speed = Mathf.Clamp(speed, -10, cap);
 			float steer = input.GetSteering();
 			transform.Rotate(0, steer * TurnRate() * Time.deltaTime * Mathf.Clamp(speed / 10, -1, 1), 0);
 			CheckDrift(steer);

@@ -380,7 +380,8 @@ namespace UnityEngine
 			Ray r = new Ray(o, d);
 			foreach (Collider c in Colliders())
 			{
-				if (c.isTrigger || (mask & (1 << c.gameObject.layer)) == 0) continue;
+				// As with the engine, a ray starting inside a collider does not see it.
+				if (c.isTrigger || (mask & (1 << c.gameObject.layer)) == 0 || c.bounds.Contains(o)) continue;
 				float t = c.bounds.Hit(r);
 				if (t >= 0 && t <= distance && t < hit.distance) hit = new RaycastHit { distance = t, point = r.GetPoint(t), collider = c, normal = -r.direction };
 			}
