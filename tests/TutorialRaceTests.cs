@@ -2,10 +2,10 @@ using Xunit;
 
 public class TutorialRaceTests
 {
-	// J3, J29, J21, J22, J28: a first run names the racer, takes the tutorial's menu steps (colour,
-	// the top speed upgrade with the 200 given, select car, track window), loads the first track and
-	// finishes the race holding UpArrow: the time goes into the local top 10, cash is saved, the
-	// tutorial is finished.
+	// J3, J29: a first run names the racer, takes the tutorial's menu steps (colour, the top speed
+	// upgrade with the 200 given, select car, track window), loads the first track, where TutorialGUI
+	// holds the start until Continue, and finishes the race holding UpArrow: the time goes into the
+	// local top 10, cash is saved, the tutorial is finished.
 	[Fact]
 	public void FirstRunTutorialLeadsThroughTheFirstRace()
 	{
@@ -24,6 +24,7 @@ click 780 44
 wait 1
 click 780 44
 wait 4
+show
 click 512 565
 wait 4.5
 hold UpArrow
@@ -31,6 +32,9 @@ wait 40
 prefs
 ");
 		Assert.Contains("[level 2 Coastline loaded]", output);
+		string before = output.Split("--- screen")[1];
+		Assert.Contains("Tutorial 6/6", before);
+		Assert.Contains("timeLabel 00:00.00", before);
 		Assert.Contains("playerName = Speedste", output);
 		Assert.Contains("carS0 = 2", output);
 		Assert.Contains("LocalScores_0_0 = ", output);
