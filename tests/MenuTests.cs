@@ -114,4 +114,15 @@ public class MenuTests
 		Assert.DoesNotContain("OPTIONS", screens[2]);
 		Assert.DoesNotContain("[quit]", output);
 	}
+
+	// J30: an achievement is earned once: its notice slides in the first time only.
+	[Fact]
+	public void AnAchievementIsEarnedOnceWithOneNotice()
+	{
+		string output = Play.Run(Open + "click 950 100\nwait 0.5\nshow\nclick 800 70\nwait 6\nclick 950 100\nwait 0.5\nshow\nclick 800 70\nwait 0.3\nclick 600 735\nwait 0.5\nshow\n", Play.Racer(0));
+		string[] screens = output.Split("--- screen");
+		Assert.Contains("texture (480, 703, 64, 64) achievementBG", screens[1]);
+		Assert.DoesNotContain("texture (480, 703, 64, 64) achievementBG", screens[2]);
+		Assert.Contains("ACHIEVEMENTS 1/46", screens[3]);
+	}
 }

@@ -86,4 +86,18 @@ public class RulesTests
 		Assert.Equal(new[] { 1, 2, 3, 4, 5, 6 }, steps);
 		Assert.True(Tutorial.HasFinishedTutorial());
 	}
+
+	[Fact]
+	public void ATrackOpensFirstOrBoughtOrByABronzeBeforeIt()
+	{
+		PlayerPrefs.SetFloat("BestTimeLevel_2", 60);
+		PlayerPrefs.SetFloat("BestTimeLevel_5", 60.5f);
+		PlayerPrefs.SetInt("BoughtTrack9", 1);
+		Unlocks.LoadMedalData();
+		Assert.True(Unlocks.CanPlayTrack(0));
+		Assert.False(Unlocks.CanPlayTrack(1));
+		Assert.True(Unlocks.CanPlayTrack(3));
+		Assert.False(Unlocks.CanPlayTrack(6));
+		Assert.True(Unlocks.CanPlayTrack(9));
+	}
 }
