@@ -73,6 +73,10 @@ public static class Program
 				break;
 			case "hit": Track.Hit(Find(a[1]), F(a[2])); Frames(1); break;
 			case "jump": Track.Jump(F(a[1])); break;
+			case "challenge":
+				GameCenterManager.SelectChallenge(new GameCenterChallenge { score = new GameCenterScore { category = a[1], value = long.Parse(a[2]) } });
+				Frames(1);
+				break;
 			case "show": Show(); break;
 			case "prefs": foreach (var p in PlayerPrefs.All()) Console.WriteLine(p.Key + " = " + p.Value); break;
 			default: throw new ArgumentException("unknown command");

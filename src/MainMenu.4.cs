@@ -112,11 +112,11 @@ public partial class MainMenu : MonoBehaviour
 		GUI.EndScrollView();
 		
 		// challengeTrack0Format of -1 means no pending challenge; any other value shows the
-		// challenge time under the list.
+		// challenge time under the list, on the page the list is on (pages are 1024 wide).
 		if( MINEVELSocialPlugins.challengeTrack0Format != -1 )
 		{
 			GUI.color = new Color( 1f, 0.95f, 0.4f );
-			SmallText( 215, 190, "Challenge time: " + GameGUI.FormatedTimeString( MINEVELSocialPlugins.challengeTime ) );
+			SmallText( 215 + (int)( position.x / 1024 ) * 1024, 190, "Challenge time: " + GameGUI.FormatedTimeString( MINEVELSocialPlugins.challengeTime ) );
 			GUI.color = Color.white;
 		}
 		

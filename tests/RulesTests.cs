@@ -1,4 +1,5 @@
 // The rules the jobs rest on, through the game's own code with no scene.
+using System;
 using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
@@ -99,5 +100,36 @@ public class RulesTests
 		Assert.True(Unlocks.CanPlayTrack(3));
 		Assert.False(Unlocks.CanPlayTrack(6));
 		Assert.True(Unlocks.CanPlayTrack(9));
+	}
+
+	[Fact]
+	public void SpecialOfferStartsItsClockThenComesADayLaterUntilAPayment()
+	{
+		MainMenu.SP = null;
+		M2HIAP.doingSpecialOffer = false;
+		Assert.False(M2HIAP.CheckSpecialOffer());
+		string clock = PlayerPrefs.GetString("lastSpecialOffer");
+		Assert.NotEqual("", clock);
+		Assert.False(M2HIAP.CheckSpecialOffer());
+		PlayerPrefs.SetString("lastSpecialOffer", (long.Parse(clock) - 24 * 3600 - 1).ToString());
+		Assert.True(M2HIAP.CheckSpecialOffer());
+		M2HIAP.doingSpecialOffer = true;
+		Assert.False(M2HIAP.CheckSpecialOffer());
+		Assert.Equal(clock, PlayerPrefs.GetString("lastSpecialOffer"), (a, b) => Math.Abs(long.Parse(a) - long.Parse(b)) < 5);
+		M2HIAP.doingSpecialOffer = false;
+		PlayerPrefs.SetString("lastSpecialOffer", "1");
+		PlayerPrefs.SetInt("MadeAnyPayment", 1);
+		Assert.False(M2HIAP.CheckSpecialOffer());
+	}
+
+	[Fact]
+	public void EachBoughtProductCreditsItsOwnPack()
+	{
+		MainMenu.SP = null;
+		Unlocks.IAPcredits = new[] { 1, 10, 100, 1000, 10000, 100000 };
+		foreach (string name in new[] { "stacksofcash", "apileofcash", "abriefcaseofcash", "alotofcash2", "morecash", "vaultfullofcash" })
+			M2HIAP.BoughtProduct(name);
+		Assert.Equal(111111, WELBELIXUtils.GetCredits());
+		Assert.Equal(1, PlayerPrefs.GetInt("MadeAnyPayment"));
 	}
 }
