@@ -12,6 +12,7 @@ public class RulesTests
 		PlayerPrefs.path = Path.GetTempFileName();
 		PlayerPrefs.Reload();
 		Engine.Reset();
+		Application.platform = RuntimePlatform.LinuxPlayer;
 		Unlocks.trackData = new Dictionary<int, TrackData>();
 		for (int i = 0; i < 26; i++)
 			Unlocks.trackData[i] = new TrackData(i, i, "T" + i, "T" + i, false, 500 * i, 60, 50, 40, "", "", "", "", "");
@@ -131,5 +132,20 @@ public class RulesTests
 			M2HIAP.BoughtProduct(name);
 		Assert.Equal(111111, WELBELIXUtils.GetCredits());
 		Assert.Equal(1, PlayerPrefs.GetInt("MadeAnyPayment"));
+	}
+
+	[Fact]
+	public void ACarsReasonNotToSellIsTheFirstRuleItBreaks()
+	{
+		object menu = System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(typeof(MainMenu));
+		System.Reflection.MethodInfo mayBuy = typeof(MainMenu).GetMethod("MayBuyCar", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+		Func<string, int, bool, string> reason = (title, specials, web) => (string)mayBuy.Invoke(menu, new object[] { new CarStats(9, 9, title, "Car9", 1, 2, 1, 2, 1, 2, 0, 2, 100, specials, web) });
+		Application.platform = RuntimePlatform.WindowsWebPlayer;
+		Assert.StartsWith("This car is locked.", reason("LOCKED", 26, true));
+		Assert.StartsWith("Find the special pick up in every track", reason("Bonus", 26, true));
+		Assert.StartsWith("This car is available in the mobile version", reason("Bonus", 0, true));
+		Assert.Equal("", reason("Bonus", 0, false));
+		Application.platform = RuntimePlatform.LinuxPlayer;
+		Assert.Equal("", reason("Bonus", 0, true));
 	}
 }
