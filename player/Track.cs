@@ -121,9 +121,7 @@ public static class Track
 	public static void Hit(GameObject other, float speed)
 	{
 		GameObject car = GameObject.FindGameObjectWithTag("Player");
-		Collision c = new Collision { collider = other.GetComponent<Collider>(), relativeVelocity = -car.transform.forward * speed };
-		c.contacts = new[] { new ContactPoint { point = car.transform.position, normal = -car.transform.forward, thisCollider = car.GetComponent<Collider>(), otherCollider = c.collider } };
-		car.SendMessage("OnCollisionEnter", c, SendMessageOptions.DontRequireReceiver);
+		Physics.Collide(car.GetComponent<Collider>(), other.GetComponent<Collider>(), car.transform.forward * speed, -car.transform.forward);
 	}
 
 	// The track throws the car up, as a ramp does.

@@ -353,13 +353,18 @@ namespace UnityEngine
 
 		static float Overlap(Bounds a, Bounds b, int axis) { return Math.Min(a.max[axis], b.max[axis]) - Math.Max(a.min[axis], b.min[axis]); }
 
-		// A body's first touch of a collider is a collision its object hears of, as the engine reports it.
+		// A body's first touch of a collider is a collision.
 		static void Collide(KeyValuePair<Collider, Collider> pair, Vector3 velocity, Vector3 normal)
 		{
-			if (!colliding.Add(pair)) return;
-			Collision c = new Collision { collider = pair.Value, relativeVelocity = -velocity };
-			c.contacts = new[] { new ContactPoint { point = pair.Key.bounds.center, normal = normal, thisCollider = pair.Key, otherCollider = pair.Value } };
-			pair.Key.attachedRigidbody.gameObject.SendMessage("OnCollisionEnter", c, SendMessageOptions.DontRequireReceiver);
+			if (colliding.Add(pair)) Collide(pair.Key, pair.Value, velocity, normal);
+		}
+
+		// A body moving at `velocity` hits a collider: its object hears of it, as the engine reports it.
+		public static void Collide(Collider body, Collider other, Vector3 velocity, Vector3 normal)
+		{
+			Collision c = new Collision { collider = other, relativeVelocity = -velocity };
+			c.contacts = new[] { new ContactPoint { point = body.bounds.center, normal = normal, thisCollider = body, otherCollider = other } };
+			body.attachedRigidbody.gameObject.SendMessage("OnCollisionEnter", c, SendMessageOptions.DontRequireReceiver);
 		}
 
 		// A collider enters a trigger: both sides hear of it, as the engine tells them.
