@@ -16,9 +16,15 @@ public static class Program
 			else if (args[i] == "--prefs") PlayerPrefs.path = Path.GetFullPath(args[++i]);
 			else script = args[i];
 		}
+		Play(script == null ? Console.In : new StreamReader(script));
+		return 0;
+	}
+
+	// Registers the scenes, loads scene 0 and plays the commands read from `input`.
+	public static void Play(TextReader input)
+	{
 		Scenes.Register();
 		Engine.LoadScene(0);
-		TextReader input = script == null ? Console.In : new StreamReader(script);
 		string line;
 		while (!Engine.quit && (line = input.ReadLine()) != null)
 		{
@@ -27,7 +33,6 @@ public static class Program
 			try { Run(line.Trim()); }
 			catch (Exception e) { Console.WriteLine("[bad command: " + line.Trim() + ": " + e.Message + "]"); }
 		}
-		return 0;
 	}
 
 	static void Frames(int n) { for (int i = 0; i < n && !Engine.quit; i++) Engine.Frame(); }

@@ -24,9 +24,7 @@ public class StoreTests
 			Application.platform = platform;
 			GameSettings.setCache = ScriptableObject.CreateInstance<WELBELIXBuildSettings>();
 			GameSettings.setCache.build = build;
-			Scenes.Register();
-			Engine.LoadScene(0);
-			foreach (string line in script.Split('\n')) if (line != "") Program.Run(line);
+			Program.Play(new StringReader(script));
 		}
 		finally
 		{
