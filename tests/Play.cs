@@ -1,6 +1,7 @@
 // Plays a script through the start (player/) in a process of its own, as `dotnet run --project
 // player` would, with fresh prefs unless given; returns what it printed.
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using Xunit;
@@ -33,10 +34,14 @@ public static class Play
 		return file;
 	}
 
-	// A copy of the start whose build settings asset names another build, as that build ships.
+	static HashSet<string> built = new HashSet<string>();
+
+	// A copy of the start whose build settings asset names another build, as that build ships; made
+	// once a test run.
 	static string Build(string build)
 	{
 		string dir = Path.Combine(Path.GetTempPath(), "racer-" + build);
+		if (!built.Add(build)) return dir;
 		foreach (string f in Directory.GetFiles(AppContext.BaseDirectory, "*", SearchOption.AllDirectories))
 		{
 			string to = Path.Combine(dir, Path.GetRelativePath(AppContext.BaseDirectory, f));
