@@ -14,6 +14,10 @@ public class Car : MonoBehaviour
 	public float speed;
 	public float superStartTime = 2f;
 	public float driftMinSpeed = 12f, driftMinSteer = 0.6f;
+	/// <summary>
+	/// The share of its sideways speed the tyres take from the car each second.
+	/// </summary>
+	public float grip = 4f;
 
 	private CarInput input;
 	private bool throttleDuringCountdown, perfectStart;
@@ -28,12 +32,21 @@ public class Car : MonoBehaviour
 	public float TopSpeed()
 	{
 		float top = 30 + 3 * MainMenuCarSpawner.selectedCarStat.minTopspeed;
-		return (input.GetSpeedBoost() || superStart) ? top * 1.3f : top;
+		return Boosting() ? top * 1.3f : top;
 	}
 
+	/// <summary>
+	/// Nitro and the super start double the acceleration while they last.
+	/// </summary>
 	public float Acceleration()
 	{
-		return 6 + MainMenuCarSpawner.selectedCarStat.minAccel;
+		float accel = 6 + MainMenuCarSpawner.selectedCarStat.minAccel;
+		return Boosting() ? accel * 2 : accel;
+	}
+
+	bool Boosting()
+	{
+		return input.GetSpeedBoost() || superStart;
 	}
 
 	public float TurnRate()
@@ -44,6 +57,9 @@ public class Car : MonoBehaviour
 	void FixedUpdate()
 	{
 		float throttle = input.GetThrottle();
+		// What outside forces, such as an edge's push, left the car across its nose fades with the grip.
+		Vector3 side = rigidbody.velocity - transform.forward * Vector3.Dot(rigidbody.velocity, transform.forward);
+		side *= Mathf.Clamp01(1 - grip * Time.deltaTime);
 		if (PlayerCar.SP.isNotControllable)
 		{
 			// A perfect start: throttle first pressed in the half second before "1" shows.
@@ -74,7 +90,7 @@ public class Car : MonoBehaviour
 			CheckDrift(steer);
 		}
 		CheckAir();
-		Vector3 v = transform.forward * speed;
+		Vector3 v = transform.forward * speed + side;
 		rigidbody.velocity = new Vector3(v.x, rigidbody.velocity.y, v.z);
 	}
 

@@ -29,6 +29,15 @@ public class RaceTests
 		Assert.DoesNotContain("flamesLeft", s[1]);
 		Assert.Contains("flamesLeft", s[2]);
 		Assert.True(Fill(s[3]) < Fill(s[2]));
+		// At the same moment: the super start, or a second of nitro, is faster than a throttle pressed
+		// too early for the super start; the super start also finishes first.
+		string early = Start + "wait 4.2\nhold UpArrow\nwait 3.1\n", after = "wait 1\nshow\nwait 40\nshow\n";
+		string[] super = Screens(Play.Run(Start + "wait 4.9\nhold UpArrow\nwait 2.4\n" + after, Play.Racer(0)));
+		string[] plain = Screens(Play.Run(early + after, Play.Racer(0)));
+		string[] nitro = Screens(Play.Run(early + "hold Space\n" + after, Play.Racer(0)));
+		Assert.True(Kmh(super[1]) > Kmh(plain[1]));
+		Assert.True(Kmh(nitro[1]) > Kmh(plain[1]));
+		Assert.True(string.CompareOrdinal(Label(super[2], "FinishScreen/FinishScreen_Time"), Label(plain[2], "FinishScreen/FinishScreen_Time")) < 0);
 	}
 
 	// J23: cash +20 counted in the message, nitro +8 for the tank (nitro is spent from 5 s after the
@@ -52,6 +61,9 @@ public class RaceTests
 		string[] edge = Screens(Play.Run(Race + "hold UpArrow\nwait 3\nshow\nhit Track/Edge 15\nshow\nhit Track/ToiletMesh 10\nshow\n", Play.Racer(0)));
 		Assert.InRange(Kmh(edge[2]), Kmh(edge[1]) / 2 - 1, Kmh(edge[1]) / 2 + 1);
 		Assert.Equal("1 Toilet down!", Label(edge[3], "pickupMessageText"));
+		// A swerve into the edge: its push leaves the car off the wall (touching it, it shows at 18).
+		string swerve = Play.Run(Race + "hold UpArrow\nwait 3\nhold RightArrow\nwait 0.4\nrelease RightArrow\nwait 0.5\nhold LeftArrow\nwait 0.4\nrelease LeftArrow\nwait 0.5\nshow\n", Play.Racer(0));
+		Assert.InRange(int.Parse(Regex.Match(swerve, "Locator1 at \\(([0-9]+),").Groups[1].Value), 10, 15);
 		string[] stuck = Screens(Play.Run(Race + "hold UpArrow\nhold RightArrow\nwait 2.1\nrelease RightArrow\nwait 2\nshow\nrelease UpArrow\nkey R\nwait 0.2\nshow\n", Play.Racer(0)));
 		Assert.Equal("Press R to reset", Label(stuck[1], "pickupMessageText"));
 		Assert.Matches("Locator1 at \\(-?0, -100\\)", stuck[2]);
