@@ -67,6 +67,7 @@ public static class Program
 			case "release": Input.SetKey(Key(a[1]), false); break;
 			case "type": GUI.Type(rest); Frames(1); break;
 			case "pad": Input.PlugPad("Game pad"); break;
+			case "axis": Input.SetPadAxis(int.Parse(a[1]), F(a[2])); break;
 			case "send":
 				if (a.Length > 3) Find(a[1]).SendMessage(a[2], bool.Parse(a[3]), SendMessageOptions.DontRequireReceiver);
 				else Find(a[1]).SendMessage(a[2], SendMessageOptions.DontRequireReceiver);

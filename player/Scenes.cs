@@ -88,9 +88,12 @@ public static class Scenes
 		p.logo1 = Make(go.transform, "logo1", typeof(GUITexture)).GetComponent<GUITexture>();
 		p.logo2 = Make(go.transform, "logo2", typeof(GUITexture)).GetComponent<GUITexture>();
 		p.black = Make(go.transform, "black", typeof(GUITexture)).GetComponent<GUITexture>();
+		p.black.color = new Color(1, 1, 1, 0);
 		Fill(p);
 		foreach (GUITexture g in go.GetComponentsInChildren<GUITexture>()) g.texture = Placeholder.Make(typeof(Texture2D), g.name) as Texture;
 		go.AddComponent<SpawnPersistents>();
+		// The web build's host check, in the first scene every build loads.
+		go.AddComponent<AntiHotlink>();
 	}
 
 	static void Persistents(GameObject root)

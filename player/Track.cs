@@ -66,13 +66,18 @@ public static class Track
 		Place(hooks, "FinishScreen/", "FinishScreen_Time", "FinishScreen_CreditsEarned", "Label_CreditsNewEarned", "BronzeTime", "SilverTime", "GoldTime", "bronzeMedal", "silverMedal", "goldMedal",
 			"FinishScreen_TotalCredits", "FinishScreen_BestTime", "FinishScreen_BestTimeIcon", "FinishScreen_MedalSprite", "finishScreen1Next", "finishScreen1Retry", "finishScreen2Garage", "finishScreen2Retry");
 		Place(hooks, "JustFinished/", "Finished", "FinishedBG", "FinishedFlags");
-		Place(hooks, "PauseScreen/", "OptionsSoundOFF", "OptionsSoundON", "OptionsTiltON", "OptionsMusicON");
+		Place(hooks, "PauseScreen/", "OptionsSoundOFF", "OptionsSoundON");
+		Place(hooks, "PauseScreen/Tilt/", "OptionsTiltON");
+		Place(hooks, "PauseScreen/Music/", "OptionsMusicON");
 		Scenes.Fill(hooks, 1, "*");
 		// The minimap's corners: the locators of the track's two corners.
 		hooks.Locator1.transform.localPosition = new Vector3(-100, -100, 0);
 		hooks.Locator2.transform.localPosition = new Vector3(100, 100, 0);
 		// Shown only when the race turns them on.
-		hooks.wrongWay.enabled = hooks.flamesLeft.enabled = hooks.flamesRight.enabled = hooks.photoFlash.enabled = false;
+		hooks.wrongWay.enabled = hooks.flamesLeft.enabled = hooks.flamesRight.enabled = hooks.photoFlash.enabled = hooks.FinishScreen_BestTime.enabled = hooks.FinishScreen_BestTimeIcon.enabled = false;
+		hooks.FinishScreen_BestTime.text = "NEW BEST TIME!";
+		// Each toggle's pair shows one sprite: sound and music on, tilt off.
+		foreach (UISprite off in new[] { hooks.OptionsSoundOFF, hooks.OptionsMusicOFF, hooks.OptionsTiltON }) off.gameObject.SetActive(false);
 
 		// The player's car on the start line.
 		GameObject car = new GameObject("PlayerCar");
@@ -93,9 +98,10 @@ public static class Track
 		for (int i = 1; i < 5; i++) Box(track.transform, "Checkpoints/Checkpoint" + i, new Vector3(0, 1, i * Length / 5), new Vector3(20, 4, 1), true);
 		Box(track.transform, "Finish", new Vector3(0, 1, Length), new Vector3(20, 4, 1), true);
 		int n = 0;
-		foreach (PickupType type in Enum.GetValues(typeof(PickupType)))
+		// One of each type, and a second cash pick-up 20 m after the first, so two in a row count up.
+		foreach (PickupType type in new[] { PickupType.Credits, PickupType.Nitro, PickupType.Special, PickupType.Credits })
 		{
-			GameObject pickup = Box(track.transform, "Pickups/" + type + n++, new Vector3(-3 + 3 * (n % 3), 1, 100 + 150 * n), new Vector3(1.5f, 2, 1.5f), true, typeof(Pickup));
+			GameObject pickup = Box(track.transform, "Pickups/" + type + n++, n == 4 ? new Vector3(0, 1, 270) : new Vector3(-3 + 3 * (n % 3), 1, 100 + 150 * n), new Vector3(1.5f, 2, 1.5f), true, typeof(Pickup));
 			pickup.GetComponent<Pickup>().pickupType = type;
 			Scenes.Fill(pickup.GetComponent<Pickup>());
 			Scenes.Make(pickup.transform, "Graphic", typeof(MeshRenderer));

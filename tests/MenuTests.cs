@@ -103,12 +103,12 @@ public class MenuTests
 		Assert.True(output.IndexOf("Quitting game") < output.IndexOf("[quit]"));
 	}
 
-	// J11: with a pad, arrows move along the navigation table (Play, down to Quit, down to Options),
-	// JoystickButton0 presses, Escape closes the popup.
+	// J11: with a pad, the stick and arrows move along the navigation table (Play, down to Quit, down
+	// to Options), JoystickButton0 presses, Escape closes the popup.
 	[Fact]
 	public void PadMovesTheHighlightAndPressesButtons()
 	{
-		string output = Play.Run("pad\n" + Open + "key DownArrow\nkey DownArrow\nkey JoystickButton0\nwait 0.3\nshow\nkey Escape\nwait 0.3\nshow\n", Play.Racer(0));
+		string output = Play.Run("pad\n" + Open + "axis 2 -1\nwait 0.1\naxis 2 0\nwait 0.1\nkey DownArrow\nkey JoystickButton0\nwait 0.3\nshow\nkey Escape\nwait 0.3\nshow\n", Play.Racer(0));
 		string[] screens = output.Split("--- screen");
 		Assert.Contains("OPTIONS", screens[1]);
 		Assert.DoesNotContain("OPTIONS", screens[2]);

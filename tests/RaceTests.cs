@@ -45,12 +45,13 @@ public class RaceTests
 	[Fact]
 	public void PickupsPayCashNitroAndTheSpecial()
 	{
-		string[] s = Screens(Play.Run(Race + "hold UpArrow\nhold Space\nwait 2.5\nrelease Space\nshow\nenter Track/Pickups/Credits0\nwait 0.1\nshow\nenter Track/Pickups/Nitro1\nwait 0.1\nshow\nenter Track/Pickups/Special2\nwait 0.1\nshow\nprefs\n", Play.Racer(0)));
+		string[] s = Screens(Play.Run(Race + "hold UpArrow\nhold Space\nwait 2.5\nrelease Space\nshow\nenter Track/Pickups/Credits0\nwait 0.1\nshow\nenter Track/Pickups/Credits3\nwait 0.1\nshow\nenter Track/Pickups/Nitro1\nwait 0.1\nshow\nenter Track/Pickups/Special2\nwait 0.1\nshow\nprefs\n", Play.Racer(0)));
 		Assert.Equal("+20 Cash!", Label(s[2], "pickupMessageText"));
 		Assert.Equal("20", Label(s[2], "creditsLabel"));
-		Assert.Equal(Fill(s[2]) + 0.08f, Fill(s[3]), 2);
-		Assert.Equal("Found special pick up 1/26", Label(s[4], "pickupMessageText"));
-		Assert.Contains("special0 = 1", s[4]);
+		Assert.Equal("+40 Cash!", Label(s[3], "pickupMessageText"));
+		Assert.Equal(Fill(s[3]) + 0.08f, Fill(s[4]), 2);
+		Assert.Equal("Found special pick up 1/26", Label(s[5], "pickupMessageText"));
+		Assert.Contains("special0 = 1", s[5]);
 	}
 
 	// J24: an edge halves the speed; a car stopped at the edge hints "Press R to reset" and R puts it
@@ -102,7 +103,7 @@ public class RaceTests
 		int kmh = int.Parse(Label(fast, "photoSpeedLabel").Split(' ')[0]);
 		Assert.True(kmh >= 250);
 		Assert.Contains("Achievement_SpeedCamera250 = 1", fast);
-		Assert.Contains("PlayerCredits = " + (20 + kmh + 1000) + "\n", fast);
+		Assert.Contains("PlayerCredits = " + (40 + kmh + 1000) + "\n", fast);
 	}
 
 	// J27: Escape pauses (the clock stops), the toggles switch, Continue resumes, reset car and
@@ -128,16 +129,20 @@ public class RaceTests
 	[Fact]
 	public void FinishSavesTimeMedalAndCashThenReturnsToTheGarage()
 	{
-		string output = Play.Run(Race + "hold UpArrow\nwait 36\nprefs\nwait 10\nshow\nsend " + Hooks + " FinishScreenBTN_TrackSelectNext\nwait 3\nshow\n", Play.Racer(0));
+		string prefs = Play.Racer(0);
+		string output = Play.Run(Race + "hold UpArrow\nwait 36\nprefs\nwait 10\nshow\nsend " + Hooks + " FinishScreenBTN_TrackSelectNext\nwait 3\nshow\n", prefs);
 		string[] s = Screens(output);
 		string time = Label(s[1], "FinishScreen/FinishScreen_Time");
 		int kmh = int.Parse(Label(s[1], "photoSpeedLabel").Split(' ')[0]);
 		Assert.StartsWith("00:3", time);
 		Assert.Contains("LocalScores_0_0 = ", output);
 		Assert.Contains("BestTimeLevel_0 = ", output);
-		Assert.Contains("PlayerCredits = " + (20 + kmh + 500) + "\n", output);
-		Assert.Equal((20 + kmh + 500).ToString(), Label(s[1], "FinishScreen/FinishScreen_TotalCredits"));
+		Assert.Contains("PlayerCredits = " + (40 + kmh + 500) + "\n", output);
+		Assert.Equal((40 + kmh + 500).ToString(), Label(s[1], "FinishScreen/FinishScreen_TotalCredits"));
 		Assert.Contains("FinishScreen/silverMedal", s[1]);
+		Assert.Equal("NEW BEST TIME!", Label(s[1], "FinishScreen/FinishScreen_BestTime"));
 		Assert.Contains("carSelect_CarNames0", s[2]);
+		// A slower run is no best time.
+		Assert.DoesNotContain("FinishScreen_BestTime", Play.Run(Race + "wait 1\nhold UpArrow\nwait 46\nshow\n", prefs));
 	}
 }
