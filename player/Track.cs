@@ -97,12 +97,13 @@ public static class Track
 		Box(track.transform, "Edge", new Vector3(10.5f, 0.5f, Length / 2), new Vector3(1, 1, Length), false).layer = LayerMask.NameToLayer("Edge");
 		for (int i = 1; i < 5; i++) Box(track.transform, "Checkpoints/Checkpoint" + i, new Vector3(0, 1, i * Length / 5), new Vector3(20, 4, 1), true);
 		Box(track.transform, "Finish", new Vector3(0, 1, Length), new Vector3(20, 4, 1), true);
-		int n = 0;
 		// One of each type, and a second cash pick-up 20 m after the first, so two in a row count up.
-		foreach (PickupType type in new[] { PickupType.Credits, PickupType.Nitro, PickupType.Special, PickupType.Credits })
+		PickupType[] types = { PickupType.Credits, PickupType.Nitro, PickupType.Special, PickupType.Credits };
+		Vector3[] places = { new Vector3(0, 1, 250), new Vector3(3, 1, 400), new Vector3(-3, 1, 550), new Vector3(0, 1, 270) };
+		for (int n = 0; n < types.Length; n++)
 		{
-			GameObject pickup = Box(track.transform, "Pickups/" + type + n++, n == 4 ? new Vector3(0, 1, 270) : new Vector3(-3 + 3 * (n % 3), 1, 100 + 150 * n), new Vector3(1.5f, 2, 1.5f), true, typeof(Pickup));
-			pickup.GetComponent<Pickup>().pickupType = type;
+			GameObject pickup = Box(track.transform, "Pickups/" + types[n] + n, places[n], new Vector3(1.5f, 2, 1.5f), true, typeof(Pickup));
+			pickup.GetComponent<Pickup>().pickupType = types[n];
 			Scenes.Fill(pickup.GetComponent<Pickup>());
 			Scenes.Make(pickup.transform, "Graphic", typeof(MeshRenderer));
 		}

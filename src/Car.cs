@@ -58,7 +58,8 @@ public class Car : MonoBehaviour
 	{
 		float throttle = input.GetThrottle();
 		// What outside forces, such as an edge's push, left the car across its nose fades with the grip.
-		Vector3 side = rigidbody.velocity - transform.forward * Vector3.Dot(rigidbody.velocity, transform.forward);
+		float along = Vector3.Dot(rigidbody.velocity, transform.forward);
+		Vector3 side = rigidbody.velocity - transform.forward * along;
 		side *= Mathf.Clamp01(1 - grip * Time.deltaTime);
 		if (PlayerCar.SP.isNotControllable)
 		{
@@ -74,7 +75,7 @@ public class Car : MonoBehaviour
 		else
 		{
 			// What the track left of last step's speed: a wall stops the car.
-			speed = Mathf.Min(speed, Vector3.Dot(rigidbody.velocity, transform.forward));
+			speed = Mathf.Min(speed, along);
 			if (superStart && Time.time > superStartEnd)
 				superStart = false;
 			if (superStart) throttle = 1;
