@@ -18,10 +18,15 @@ public class Car : MonoBehaviour
 	/// The share of its sideways speed the tyres take from the car each second.
 	/// </summary>
 	public float grip = 4f;
+	/// <summary>
+	/// The share of the speed a wall stops that its friction takes from the car's slide along it.
+	/// </summary>
+	public float wallFriction = 0.6f;
 
 	private CarInput input;
 	private bool throttleDuringCountdown, perfectStart;
 	private float superStartEnd, driftTime, airTime;
+	private Vector3 lastVelocity;
 
 	void Awake()
 	{
@@ -57,9 +62,14 @@ public class Car : MonoBehaviour
 	void FixedUpdate()
 	{
 		float throttle = input.GetThrottle();
+		// What the car lost since the last step, a wall stopped: its friction takes a share of that
+		// from the slide along it, so a car its own throttle holds against a wall comes to rest.
+		Vector3 velocity = rigidbody.velocity, lost = lastVelocity - velocity;
+		lost.y = 0;
+		velocity = velocity.normalized * Mathf.MoveTowards(velocity.magnitude, 0, wallFriction * lost.magnitude);
 		// What outside forces, such as an edge's push, left the car across its nose fades with the grip.
-		float along = Vector3.Dot(rigidbody.velocity, transform.forward);
-		Vector3 side = rigidbody.velocity - transform.forward * along;
+		float along = Vector3.Dot(velocity, transform.forward);
+		Vector3 side = velocity - transform.forward * along;
 		side *= Mathf.Clamp01(1 - grip * Time.deltaTime);
 		if (PlayerCar.SP.isNotControllable)
 		{
@@ -92,7 +102,7 @@ public class Car : MonoBehaviour
 		}
 		CheckAir();
 		Vector3 v = transform.forward * speed + side;
-		rigidbody.velocity = new Vector3(v.x, rigidbody.velocity.y, v.z);
+		rigidbody.velocity = lastVelocity = new Vector3(v.x, rigidbody.velocity.y, v.z);
 	}
 
 	void Update()

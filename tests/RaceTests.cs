@@ -54,7 +54,7 @@ public class RaceTests
 		Assert.Contains("special0 = 1", s[5]);
 	}
 
-	// J24: an edge halves the speed; a car stopped at the edge hints "Press R to reset" and R puts it
+	// J24: an edge halves the speed; a car held against the edge hints "Press R to reset" and R puts it
 	// back at the start; off-road Terrain respawns at the last checkpoint; a toilet is counted.
 	[Fact]
 	public void CrashesCostSpeedRespawnAndCountToilets()
@@ -65,7 +65,8 @@ public class RaceTests
 		// A swerve into the edge: its push leaves the car off the wall (touching it, it shows at 18).
 		string swerve = Play.Run(Race + "hold UpArrow\nwait 3\nhold RightArrow\nwait 0.4\nrelease RightArrow\nwait 0.5\nhold LeftArrow\nwait 0.4\nrelease LeftArrow\nwait 0.5\nshow\n", Play.Racer(0));
 		Assert.InRange(int.Parse(Regex.Match(swerve, "Locator1 at \\(([0-9]+),").Groups[1].Value), 10, 15);
-		string[] stuck = Screens(Play.Run(Race + "hold UpArrow\nhold RightArrow\nwait 2.1\nrelease RightArrow\nwait 2\nshow\nrelease UpArrow\nkey R\nwait 0.2\nshow\n", Play.Racer(0)));
+		// Steered into the edge at speed and held there by the throttle: the hint within 2 s of the hit.
+		string[] stuck = Screens(Play.Run(Race + "hold UpArrow\nwait 4.5\nhold RightArrow\nwait 1.2\nrelease RightArrow\nwait 1.4\nshow\nrelease UpArrow\nkey R\nwait 0.2\nshow\n", Play.Racer(0)));
 		Assert.Equal("Press R to reset", Label(stuck[1], "pickupMessageText"));
 		Assert.Matches("Locator1 at \\(-?0, -100\\)", stuck[2]);
 		string[] off = Screens(Play.Run(Race + "hold UpArrow\nwait 10\nhold LeftArrow\nwait 1\nrelease LeftArrow\nrelease UpArrow\nwait 0.2\nshow\n", Play.Racer(0)));
