@@ -65,6 +65,7 @@ public class MINEVELGameAPI : MonoBehaviour
         {
             Debug.LogError("Please enter a game name(!)");
         }
+        allowedToConnect = PlayerPrefs.GetInt("M2HAPI_connect", allowedToConnect ? 1 : 0) == 1;
 
         if (!APILoaded && allowedToConnect && useAPI)
         {
@@ -188,9 +189,8 @@ public class IENumeratorOutput
     /// </summary>
     public void SetFailed()
     {
-        // Does not set isDone, so IsDone stays false after a failure unless SetOutput is also
-        // called.
         failed = true;
+        isDone = true;
     }
 
     /// <summary>

@@ -178,11 +178,11 @@ public partial class MainMenu : MonoBehaviour
                 // same pass and flip the tab straight back.
                 if (GUI.Button(new Rect((float)(0x2c0 + pageOffset), (float)(0x8a + yOffset), 95f, 50f), string.Empty, this.nullStyle) || (!this.showTrack && (MainMenuKeyNavigation.SP.pressedY || ((OuyaInput.SP != null) && (OuyaInput.SP.leftBackPressed || OuyaInput.SP.buttonXPressed)))))
                 {
-                    // The Ouya shoulder flags are cleared once they are used, so a single press
+                    // The Ouya shoulder and X flags are cleared once they are used, so a single press
                     // switches the tab once and is not read again on the next GUI event.
-                    if ((OuyaInput.SP != null) && OuyaInput.SP.leftBackPressed)
+                    if (OuyaInput.SP != null)
                     {
-                        OuyaInput.SP.leftBackPressed = false;
+                        OuyaInput.SP.leftBackPressed = OuyaInput.SP.buttonXPressed = false;
                     }
                     MainMenuKeyNavigation.SP.pressedY = false;
                     MINEVELAnalyticsLayer.TrackEvent("game.buttonpressed.Scene_Track_Track_Tab", "track", (i + 1).ToString());
@@ -191,9 +191,9 @@ public partial class MainMenu : MonoBehaviour
                 }
                 if (GUI.Button(new Rect((float)(0x315 + pageOffset), (float)(0x88 + yOffset), 138f, 50f), string.Empty, this.nullStyle) || (this.showTrack && (MainMenuKeyNavigation.SP.pressedY || ((OuyaInput.SP != null) && (OuyaInput.SP.rightBackPressed || OuyaInput.SP.buttonXPressed)))))
                 {
-                    if ((OuyaInput.SP != null) && OuyaInput.SP.rightBackPressed)
+                    if (OuyaInput.SP != null)
                     {
-                        OuyaInput.SP.rightBackPressed = false;
+                        OuyaInput.SP.rightBackPressed = OuyaInput.SP.buttonXPressed = false;
                     }
                     MainMenuKeyNavigation.SP.pressedY = false;
                     MINEVELAnalyticsLayer.TrackEvent("game.buttonpressed.Scene_Track_Highscores_Tab", "track", (i + 1).ToString());

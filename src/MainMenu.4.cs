@@ -47,9 +47,9 @@ public partial class MainMenu : MonoBehaviour
 			
 			int rank = thisScore.rank;
 			// Entries without a server rank fall back to their list position, e.g. the third entry
-			// (i = 2) shows "2".
+			// (i = 2) shows "3".
 			if( rank <= 0 )
-				rank = i;
+				rank = i + 1;
 			
 			StyledText( 4, (i*itemHeight)+22, rank.ToString(), skin.FindStyle("HighscoreText"), 0, new Color( 1, 1, 1, 0.8f ), new Color( 0, 0, 0, 0.8f ) );
 			

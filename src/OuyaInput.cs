@@ -27,6 +27,7 @@ public class OuyaInput : MonoBehaviour
     public bool verticalPressed;
     public Vector2 rightAxis = new Vector2();
     public static OuyaInput SP;
+    private int lastPollFrame = -1;
 
     void Awake()
     {
@@ -55,8 +56,8 @@ public class OuyaInput : MonoBehaviour
     }
 
     /// <summary>
-    /// Polled both here and in Update, so Pressed flags can be cleared by a second poll in the same
-    /// frame.
+    /// Polled both here and in Update, but only the first poll of a frame reads the pad, so a
+    /// Pressed flag lasts until the next frame's poll.
     /// </summary>
     void FixedUpdate()
     {
@@ -66,6 +67,9 @@ public class OuyaInput : MonoBehaviour
 
     private void UpdateController()
     {
+        if (lastPollFrame == Time.frameCount)
+            return;
+        lastPollFrame = Time.frameCount;
         float prevH = horizontal;
         horizontal = 0f;
         if (OuyaExampleCommon.GetButton(KeyEnum.DpadLeft, OuyaExampleCommon.Player))
