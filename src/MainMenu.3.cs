@@ -178,8 +178,8 @@ public partial class MainMenu : MonoBehaviour
                 // same pass and flip the tab straight back.
                 if (GUI.Button(new Rect((float)(0x2c0 + pageOffset), (float)(0x8a + yOffset), 95f, 50f), string.Empty, this.nullStyle) || (!this.showTrack && (MainMenuKeyNavigation.SP.pressedY || ((OuyaInput.SP != null) && (OuyaInput.SP.leftBackPressed || OuyaInput.SP.buttonXPressed)))))
                 {
-                    // The Ouya shoulder and X flags are cleared once they are used, so a single press
-                    // switches the tab once and is not read again on the next GUI event.
+                    // The Ouya shoulder and X flags are cleared once they are used, so a single
+                    // press switches the tab once and is not read again on the next GUI event.
                     if (OuyaInput.SP != null)
                     {
                         OuyaInput.SP.leftBackPressed = OuyaInput.SP.buttonXPressed = false;
