@@ -172,8 +172,8 @@ public class CarInput : MonoBehaviour
 		
 		if(!useButtonControls)
 		{
-			float inp = 0;
-			// Clamping zero only resets steering; the added axes are not clamped on this path.
+			// The device's sideways tilt steers; it is clamped, the added axes are not on this path.
+			float inp = Input.acceleration.x;
 			steeringInput = Mathf.Clamp(inp, -1,1);
 			steeringInput += Input.GetAxis("Horizontal");
 			steeringInput += Input.GetAxis("HorizontalJoy");

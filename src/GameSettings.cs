@@ -26,9 +26,9 @@ public class GameSettings : MonoBehaviour {
 	public static void LoadedLevel()
 	{
 	
-		// The self-assignment runs the setter, which re-applies the saved music choice to the new
-		// scene's music source.
-		musicSetting = musicSetting;
+		// Assigning the saved choice runs the setter, which re-applies it to the new scene's music
+		// source; the getter would read a muted listener as off and save that.
+		musicSetting = MINEVELPrefs.GetString("enableMusic", "true") == "true";
 		
 		
 	}

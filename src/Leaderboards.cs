@@ -196,8 +196,8 @@ public class Leaderboards : MonoBehaviour
         }
 
         loadingMyScoresForTrack++;
-        // The next stage starts once the counter reaches the level count.
-        if (loadingMyScoresForTrack >= Unlocks.GetTotalLevels())
+        // The counter starts at 1, so the next stage starts once it passes the level count.
+        if (loadingMyScoresForTrack > Unlocks.GetTotalLevels())
         {
             LoadLeaderboards();
         }

@@ -57,6 +57,8 @@ public partial class MainMenu : MonoBehaviour
 		{
 			yield return 0;
 		}
+		// A second click within the delay started another coroutine; only the first one pays.
+		if(MINEVELPrefs.GetInt(key, 0) == 1) yield break;
 
 		MINEVELAnalyticsLayer.TrackEvent("game.EarnFreeCredits_OpenedUrl", "PromoURL", url);
 		MINEVELPrefs.SetInt("promo_all", MINEVELPrefs.GetInt("promo_all",0) + 1);

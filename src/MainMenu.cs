@@ -217,11 +217,10 @@ public partial class MainMenu : MonoBehaviour
         
         yield return new WaitForSeconds(newScreenDelayFeedbackTime);
 
-        // The popup timed event is named after both the new and the old popup, so the name that
-        // ends is built the same way as the one started further down only when the pair is the
-        // same.
+        // The popup timed event started further down names the popup twice, so the old popup's
+        // event ends under the same name.
         if (popupState != PopupState.none) 
-            MINEVELAnalyticsLayer.EndTimedEvent("game.popup.Time_Main_Popup_" + news + "_" + popupState);
+            MINEVELAnalyticsLayer.EndTimedEvent("game.popup.Time_Main_Popup_" + popupState + "_" + popupState);
         
         popupState = news;
 
@@ -586,7 +585,7 @@ public partial class MainMenu : MonoBehaviour
             eventParams["progress"] = "" + i;
             eventParams["totalCars"] = "" + Unlocks.GetUnlockedCars();
             eventParams["totalMedals"] = "" + Unlocks.getMedalCount;
-            eventParams["totalAchievements"] = "" + Achievements.SP.GetTotalAchievements();
+            eventParams["totalAchievements"] = "" + Achievements.SP.GetGotAchievements();
             eventParams["totalSpecials"] = "" + Unlocks.GetTotalSpecials();
             MINEVELAnalyticsLayer.TrackEvent("game.OverallGameProgress", eventParams);
             Google.analytics.logEvent("Other", "GameProgress", "TotalProgress", "" + i);

@@ -241,13 +241,12 @@ public class MainMenuKeyNavigation : MonoBehaviour
         if (move == KeyCode.RightArrow && info.right != NavButtons.NONE)
             selectedButton = info.right;
 
-        // Restarting the check by name only stops a coroutine started by name; this one is started
-        // from an IEnumerator.
+        // The check is started by name, so a new move stops the one still waiting.
         if (!forceMove)
         {
             selectedButIsAlive = false;
             StopCoroutine("VerifyMove");
-            StartCoroutine(VerifyMove(selectedButton));
+            StartCoroutine("VerifyMove", selectedButton);
         }
 
         Debug.Log(Time.time + " moved to " + selectedButton);

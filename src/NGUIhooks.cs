@@ -367,7 +367,7 @@ public class NGUIhooks : MonoBehaviour
 
     void FinishScreenBTN_Restart()
     {
-        MINEVELAnalyticsLayer.EndTimedEvent("Time_Game_" + Unlocks.GetCurrentSceneIdentifier());
+        MINEVELAnalyticsLayer.EndTimedEvent("game.levelstarted." + Unlocks.GetCurrentSceneIdentifier());
         MINEVELAnalyticsLayer.TrackEvent("game.buttonpressed.Finish_Pause_RestartButton", "track", Unlocks.GetCurrentSceneIdentifier());
         audio.PlayOneShot(clickSound);
         // Also activates the pause panel, which hosts the loading screen. ResetCar checks that
@@ -379,7 +379,7 @@ public class NGUIhooks : MonoBehaviour
 
     void PauseScreenBTN_Restart()
     {
-        MINEVELAnalyticsLayer.EndTimedEvent("Time_Game_" + Unlocks.GetCurrentSceneIdentifier());
+        MINEVELAnalyticsLayer.EndTimedEvent("game.levelstarted." + Unlocks.GetCurrentSceneIdentifier());
         MINEVELAnalyticsLayer.TrackEvent("game.buttonpressed.Game_Pause_RestartButton", "track", Unlocks.GetCurrentSceneIdentifier());
         audio.PlayOneShot(clickSound);
         ShowLoadingScreen(true);

@@ -57,8 +57,9 @@ public class TutorialGUI : MonoBehaviour {
 		if(GUI.Button(new Rect(512 - continueButton.width/2, 533, continueButton.width, continueButton.height), continueButton, nullstyle) || continueButtonPressed){
 			Tutorial.NextTut();
 			gameGUI.StartRace();
-			// Removing the component here stops NextTut and StartRace from running again on a
-			// later OnGUI call.
+			// Clearing the flag stops NextTut and StartRace from running again on a later OnGUI call
+			// in this frame; the component is removed only after the frame.
+			continueButtonPressed = false;
 			Destroy(this);
 		}
 		

@@ -131,6 +131,6 @@ public class WELBELIXUtils : MonoBehaviour
 		if (Application.srcValue != string.Empty)
 			sourceURL = sourceURL.Replace( Application.srcValue , string.Empty);
 		
-		return 	"http://www.games-portal.example/?utm_medium=brandedgames_external&utm_campaign=highway_rally&utm_source="+sourceURL+"&utm_content=branding_logo";
+		return 	"http://www.games-portal.example/?utm_medium=brandedgames_external&utm_campaign=highway_rally&utm_source="+WWW.EscapeURL(sourceURL)+"&utm_content=branding_logo";
 	}
 }
