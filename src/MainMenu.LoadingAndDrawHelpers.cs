@@ -6,15 +6,15 @@ public partial class MainMenu: MonoBehaviour
 {
 	private void LoadingScreen()
 	{
-		TrackData trackID = this.selectedTrack;
+		TrackData trackID = selectedTrack;
 		GUI.changed = true;
-		this.CenterTexture((float)(this.guiScaleWidth / 2), (float)(this.guiScaleHeight / 2 - 50), this.iconLevelSelect[this.selectedTrack.ID]);
+		CenterTexture(guiScaleWidth / 2, guiScaleHeight / 2 - 50, iconLevelSelect[selectedTrack.ID]);
 		GUI.color = Color.black;
-		string loadingText = "Loading " + this.selectedTrack.title;
+		string loadingText = "Loading " + selectedTrack.title;
 		// Streaming progress comes first. Once the scene's data is fully streamed, KillScene's
 		// load progress takes over. When both are done, or KillScene reports 0, the label shows no
 		// percentage.
-		float progress = Application.GetStreamProgressForLevel(this.selectedTrack.sceneName);
+		float progress = Application.GetStreamProgressForLevel(selectedTrack.sceneName);
 		if (progress < 1f)
 		{
 			loadingText = loadingText + ": " + (int)(progress * 100f) + "%";
@@ -25,33 +25,33 @@ public partial class MainMenu: MonoBehaviour
 		}
 		// The black copy is drawn first, 1px down and right, so the white copy on top leaves a
 		// drop shadow. Swapping the order would hide the main text.
-		GUI.Label(new Rect((float)(this.guiScaleWidth / 2 - 50 + 1), (float)(this.guiScaleHeight / 2 + 125 + 1), 100f, 30f), loadingText, this.skin.FindStyle("Loading"));
+		GUI.Label(new Rect(guiScaleWidth / 2 - 50 + 1, guiScaleHeight / 2 + 125 + 1, 100f, 30f), loadingText, skin.FindStyle("Loading"));
 		GUI.color = Color.white;
-		GUI.Label(new Rect((float)(this.guiScaleWidth / 2 - 50), (float)(this.guiScaleHeight / 2 + 125), 100f, 30f), loadingText, this.skin.FindStyle("Loading"));
+		GUI.Label(new Rect(guiScaleWidth / 2 - 50, guiScaleHeight / 2 + 125, 100f, 30f), loadingText, skin.FindStyle("Loading"));
 		GUI.color = Color.black;
-		GUI.Label(new Rect((float)(this.guiScaleWidth / 2 - 50 + 1), (float)(this.guiScaleHeight / 2 + 300 + 1), 100f, 30f), this.loadingTip, this.skin.FindStyle("MediumText"));
+		GUI.Label(new Rect(guiScaleWidth / 2 - 50 + 1, guiScaleHeight / 2 + 300 + 1, 100f, 30f), loadingTip, skin.FindStyle("MediumText"));
 		GUI.color = new Color(1f, 0.8f, 0.3f);
-		GUI.Label(new Rect((float)(this.guiScaleWidth / 2 - 50), (float)(this.guiScaleHeight / 2 + 300), 100f, 30f), this.loadingTip, this.skin.FindStyle("MediumText"));
+		GUI.Label(new Rect(guiScaleWidth / 2 - 50, guiScaleHeight / 2 + 300, 100f, 30f), loadingTip, skin.FindStyle("MediumText"));
 		GUI.color = Color.white;
 		// This offset moves the medal row horizontally, not vertically. With 223 the times sit at
 		// x = 368, 508 and 648, which is 140 apart, and the medal image is centred at 517.
 		int yOffset = 223;
-		this.CenterTexture((float)(yOffset + 294), 595f, this.trackselect_Medals);
-		this.SmallText((float)(yOffset + 285 - 140), 642f, GameGUI.FormatedTimeString(Unlocks.GetTimeFor(trackID, Unlocks.Medals.Bronze)));
-		this.SmallText((float)(yOffset + 285), 642f, GameGUI.FormatedTimeString(Unlocks.GetTimeFor(trackID, Unlocks.Medals.Silver)));
-		this.SmallText((float)(yOffset + 285 + 140), 642f, GameGUI.FormatedTimeString(Unlocks.GetTimeFor(trackID, Unlocks.Medals.Gold)));
+		CenterTexture(yOffset + 294, 595f, trackselect_Medals);
+		SmallText(yOffset + 285 - 140, 642f, GameGUI.FormatedTimeString(Unlocks.GetTimeFor(trackID, Unlocks.Medals.Bronze)));
+		SmallText(yOffset + 285, 642f, GameGUI.FormatedTimeString(Unlocks.GetTimeFor(trackID, Unlocks.Medals.Silver)));
+		SmallText(yOffset + 285 + 140, 642f, GameGUI.FormatedTimeString(Unlocks.GetTimeFor(trackID, Unlocks.Medals.Gold)));
 		// The && chain short-circuits. The button is only drawn on A10 builds, and a click only
 		// acts when no popup is open.
-		if (GameSettings.WELBELIXBuildSettings.IsA10WithSPILAPI() && GUI.Button(new Rect((float)(1004 - this.a10Button.width), 10f, (float)this.a10Button.width, (float)this.a10Button.height), this.a10Button, this.nullStyle) && this.popupState == MainMenu.PopupState.none)
+		if (GameSettings.WELBELIXBuildSettings.IsA10WithSPILAPI() && GUI.Button(new Rect(1004 - a10Button.width, 10f, a10Button.width, a10Button.height), a10Button, nullStyle) && popupState == PopupState.none)
 		{
-			this.ClickSound();
+			ClickSound();
 			WELBELIXUtils.FriendlyOpenURL(WELBELIXUtils.GetA10URL());
 		}
 	}
 
 	private void PlainTexture(float x, float y, Texture2D tex)
 	{
-		GUI.DrawTexture(new Rect(x, y, (float)tex.width, (float)tex.height), tex);
+		GUI.DrawTexture(new Rect(x, y, tex.width, tex.height), tex);
 	}
 
 	private void CenterTexture(float x, float y, Texture2D tex)
@@ -64,59 +64,59 @@ public partial class MainMenu: MonoBehaviour
 		{
 			// Half sizes use integer division, so an odd width such as 101 gives 50. The image
 			// then lands half a pixel left of true centre.
-			GUI.DrawTexture(new Rect(x - (float)(tex.width / 2), y - (float)(tex.height / 2), (float)tex.width, (float)tex.height), tex);
+			GUI.DrawTexture(new Rect(x - tex.width / 2, y - tex.height / 2, tex.width, tex.height), tex);
 		}
 	}
 
 	private bool PlainButton(float x, float y, Texture2D tex)
 	{
-		return GUI.Button(new Rect(x, y, (float)tex.width, (float)tex.height), tex, this.nullStyle);
+		return GUI.Button(new Rect(x, y, tex.width, tex.height), tex, nullStyle);
 	}
 
 	private bool CenterButton(float x, float y, Texture2D tex)
 	{
-		return GUI.Button(new Rect(x - (float)(tex.width / 2), y - (float)(tex.height / 2), (float)tex.width, (float)tex.height), tex, this.nullStyle);
+		return GUI.Button(new Rect(x - tex.width / 2, y - tex.height / 2, tex.width, tex.height), tex, nullStyle);
 	}
 
 	private void SmallText(float x, float y, string text)
 	{
-		GUIStyle style = this.skin.FindStyle("SmallText");
-		this.StyledText(x, y, text, style, 2);
+		GUIStyle style = skin.FindStyle("SmallText");
+		StyledText(x, y, text, style, 2);
 	}
 
 	private void SmallestText(float x, float y, string text, Color main, Color shadow)
 	{
-		GUIStyle style = this.skin.FindStyle("SmallestText");
-		this.StyledText(x, y, text, style, 2, main, shadow);
+		GUIStyle style = skin.FindStyle("SmallestText");
+		StyledText(x, y, text, style, 2, main, shadow);
 	}
 
 	private void SmallerText(float x, float y, string text)
 	{
-		GUIStyle style = this.skin.FindStyle("SmallerText");
-		this.StyledText(x, y, text, style, 2);
+		GUIStyle style = skin.FindStyle("SmallerText");
+		StyledText(x, y, text, style, 2);
 	}
 
 	private void SmallerMidText(float x, float y, string text, Color main, Color shadow)
 	{
-		GUIStyle style = this.skin.FindStyle("SmallerText");
-		this.StyledText(x, y, text, style, 0, main, shadow);
+		GUIStyle style = skin.FindStyle("SmallerText");
+		StyledText(x, y, text, style, 0, main, shadow);
 	}
 
 	private void MediumText(float x, float y, string text)
 	{
-		GUIStyle style = this.skin.FindStyle("MediumText");
-		this.StyledText(x, y, text, style, 2);
+		GUIStyle style = skin.FindStyle("MediumText");
+		StyledText(x, y, text, style, 2);
 	}
 
 	private void MediumTextLeft(float x, float y, string text)
 	{
-		GUIStyle style = this.skin.FindStyle("LeftMedium");
-		this.StyledText(x, y, text, style, 2);
+		GUIStyle style = skin.FindStyle("LeftMedium");
+		StyledText(x, y, text, style, 2);
 	}
 
 	private void StyledText(float x, float y, string text, GUIStyle style, int alignment)
 	{
-		this.StyledText(x, y, text, style, alignment, Color.white);
+		StyledText(x, y, text, style, alignment, Color.white);
 	}
 
 	private void StyledText(float x, float y, string text, GUIStyle style, int alignment, Color customColor)
@@ -191,7 +191,7 @@ public partial class MainMenu: MonoBehaviour
 			WELBELIXUtils.PayCredits(creditsAmount);
 			return true;
 		}
-		base.audio.PlayOneShot(this.notEnoughCredits);
+		audio.PlayOneShot(notEnoughCredits);
 		// During the tutorial only the sound plays and no popup opens. The caller still gets
 		// false.
 		if (!Tutorial.DoingTutorial())
@@ -200,11 +200,11 @@ public partial class MainMenu: MonoBehaviour
 			// shown.
 			if (M2HIAP.canBuyCredits)
 			{
-				this.SwitchPopupState(MainMenu.PopupState.buycredits);
+				SwitchPopupState(PopupState.buycredits);
 			}
 			else
 			{
-				this.SwitchPopupState(MainMenu.PopupState.notEnoughCredits);
+				SwitchPopupState(PopupState.notEnoughCredits);
 			}
 		}
 		return false;
@@ -214,33 +214,33 @@ public partial class MainMenu: MonoBehaviour
 	{
 		GUI.color = Color.white;
 		// Nothing is drawn until the GUI scale has been set up.
-		if (this.guiScaleHeight > 0)
+		if (guiScaleHeight > 0)
 		{
-			GUI.DrawTexture(new Rect((float)(this.guiScaleWidth / 2 - this.achievementBG.width / 2), (float)this.guiScaleHeight - this.achieveHeight, (float)this.achievementBG.width, (float)this.achievementBG.height), this.achievementBG);
-			GUI.Label(new Rect((float)(this.guiScaleWidth / 2 - this.achievementBG.width / 2), (float)this.guiScaleHeight + 55f - this.achieveHeight, (float)this.achievementBG.width, 20f), "Achievement unlocked!\n\n" + this.achieveText, this.skin.FindStyle("MediumText"));
+			GUI.DrawTexture(new Rect(guiScaleWidth / 2 - achievementBG.width / 2, guiScaleHeight - achieveHeight, achievementBG.width, achievementBG.height), achievementBG);
+			GUI.Label(new Rect(guiScaleWidth / 2 - achievementBG.width / 2, guiScaleHeight + 55f - achieveHeight, achievementBG.width, 20f), "Achievement unlocked!\n\n" + achieveText, skin.FindStyle("MediumText"));
 		}
 	}
 
 	public IEnumerator ShowNewAchievement(string newText)
 	{
-		base.audio.PlayOneShot(this.achievementSound);
-		this.achieveHeight = 0f;
-		this.achieveText = newText;
+		audio.PlayOneShot(achievementSound);
+		achieveHeight = 0f;
+		achieveText = newText;
 		// At 130 units per second the panel rises 125 in about 0.96 s. It holds for 2 s, then
 		// falls for about the same time.
-		while (this.achieveHeight < 125f)
+		while (achieveHeight < 125f)
 		{
-			this.achieveHeight += Time.deltaTime * 130f;
+			achieveHeight += Time.deltaTime * 130f;
 			yield return 0;
 		}
 		// Snap back to 125, since the last frame can overshoot.
-		this.achieveHeight = 125f;
+		achieveHeight = 125f;
 		yield return new WaitForSeconds(2f);
 		// The last frame can leave the height slightly below zero, which keeps the panel just
 		// off-screen.
-		while (this.achieveHeight > 0f)
+		while (achieveHeight > 0f)
 		{
-			this.achieveHeight -= Time.deltaTime * 130f;
+			achieveHeight -= Time.deltaTime * 130f;
 			yield return 0;
 		}
 		yield break;
