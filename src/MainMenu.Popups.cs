@@ -1,4 +1,6 @@
-public partial class MainMenu : UnityEngine.MonoBehaviour
+using UnityEngine;
+
+public partial class MainMenu : MonoBehaviour
 {
     /// <summary>
     /// Draws whichever popup popupState selects, once per IMGUI event. Every rectangle is in the
@@ -8,7 +10,7 @@ public partial class MainMenu : UnityEngine.MonoBehaviour
     {
         // The dimming layer starts at -15 and is 15 units larger than the scaled GUI size, so no
         // gap shows along the top or left edge.
-        UnityEngine.GUI.DrawTexture (new UnityEngine.Rect (-15, -15, guiScaleWidth + 15, guiScaleHeight + 15), popup_AlphaBG, UnityEngine.ScaleMode.StretchToFill, true);
+        GUI.DrawTexture (new Rect (-15, -15, guiScaleWidth + 15, guiScaleHeight + 15), popup_AlphaBG, ScaleMode.StretchToFill, true);
 
         if (popupState != PopupState.buycredits)
             CenterTexture (512, 384, popup_BG);
@@ -21,14 +23,14 @@ public partial class MainMenu : UnityEngine.MonoBehaviour
             // The test is >= 0, so one extra tile is always drawn, even when 836 divides evenly by
             // the tile width. The overhang is hidden under the right cap.
             while (removingExtraWidth >= 0) {
-                UnityEngine.Rect r = new UnityEngine.Rect(
+                Rect r = new Rect(
                     currentDrawX,
                     52,
                     popup_BG_mid.width,
                     popup_BG_mid.height);
                 // Tex coords (0,0,1,1) draw each tile once, unrepeated and unscaled, at the
                 // texture's own size.
-                UnityEngine.GUI.DrawTextureWithTexCoords(r, popup_BG_mid, new UnityEngine.Rect(0,0,1,1));
+                GUI.DrawTextureWithTexCoords(r, popup_BG_mid, new Rect(0,0,1,1));
                 
                 currentDrawX += popup_BG_mid.width;
                 removingExtraWidth -= popup_BG_mid.width;
@@ -36,19 +38,19 @@ public partial class MainMenu : UnityEngine.MonoBehaviour
             
             // The caps go after the tiles so they cover the ends of the tiled band. The left cap
             // sits at x=62, and the first tile began at 60 plus the cap's width.
-            UnityEngine.GUI.DrawTexture (new UnityEngine.Rect (
+            GUI.DrawTexture (new Rect (
             62,
             52,
                 popup_BG_left.width,
-                popup_BG_left.height), popup_BG_left, UnityEngine.ScaleMode.StretchToFill, true);
+                popup_BG_left.height), popup_BG_left, ScaleMode.StretchToFill, true);
     
             
             // The right cap is aligned so it ends at x=962, whatever its width.
-            UnityEngine.GUI.DrawTexture (new UnityEngine.Rect (
+            GUI.DrawTexture (new Rect (
             962 - popup_BG_right.width,
             52,
                 popup_BG_right.width,
-                popup_BG_right.height), popup_BG_right, UnityEngine.ScaleMode.StretchToFill, true);
+                popup_BG_right.height), popup_BG_right, ScaleMode.StretchToFill, true);
         }
         
         
@@ -61,12 +63,12 @@ public partial class MainMenu : UnityEngine.MonoBehaviour
             if (popupState == PopupState.buycredits)
                 yOffsetForBuyCredits = 140;
     
-            // The cross is drawn at 1.2x scale. Its hit area at line 50 is a fixed 100x100 box
-            // that starts 10 units up and to the left.
-            UnityEngine.GUI.DrawTexture (new UnityEngine.Rect (770 + yOffsetForBuyCredits, 30, popup_Cross.width * 1.2f, popup_Cross.height * 1.2f), TextureFeedback (popup_Cross, popup_CrossPressed), UnityEngine.ScaleMode.ScaleToFit);
+            // The cross is drawn at 1.2x scale. Its hit area, the button below, is a fixed 100x100
+            // box that starts 10 units up and to the left.
+            GUI.DrawTexture (new Rect (770 + yOffsetForBuyCredits, 30, popup_Cross.width * 1.2f, popup_Cross.height * 1.2f), TextureFeedback (popup_Cross, popup_CrossPressed), ScaleMode.ScaleToFit);
             // Controller B and Escape close the popup the same way a tap on the cross does, every
             // frame they are reported as pressed.
-            if (UnityEngine.GUI.Button (new UnityEngine.Rect (760 + yOffsetForBuyCredits, 20, 100, 100), string.Empty, nullStyle) || MainMenuKeyNavigation.SP.pressedB || MainMenuKeyNavigation.SP.pressedEsc) {
+            if (GUI.Button (new Rect (760 + yOffsetForBuyCredits, 20, 100, 100), string.Empty, nullStyle) || MainMenuKeyNavigation.SP.pressedB || MainMenuKeyNavigation.SP.pressedEsc) {
                 ClickedTexture (popup_Cross);
                 ClickSound ();
                 
@@ -98,31 +100,31 @@ public partial class MainMenu : UnityEngine.MonoBehaviour
             // this frame's controller selection.
             MainMenuKeyNavigation.SP.CheckSelection (NavButtons.OptionsSound);
             if (MainMenuKeyNavigation.SP.selectedButton == NavButtons.OptionsSound)
-                UnityEngine.GUI.color = UnityEngine.Color.yellow;
+                GUI.color = Color.yellow;
             // Without a joystick the yellow highlight is undone, so mouse and touch users never
             // see a stuck selection.
             if (!MainMenuKeyNavigation.HasJoyStick ())
-                UnityEngine.GUI.color = UnityEngine.Color.white;
+                GUI.color = Color.white;
             
             // Sound on/off is shown as master AudioListener volume above zero, not as a separate
             // flag. The choice is kept in prefs as "true" or "false".
-            bool soundIsOn = UnityEngine.AudioListener.volume > 0f;
+            bool soundIsOn = AudioListener.volume > 0f;
             if (soundIsOn) {
-                StyledText (240, (158), "SOUND ON", skin.FindStyle ("PopupText"), 0, UnityEngine.GUI.color);
+                StyledText (240, (158), "SOUND ON", skin.FindStyle ("PopupText"), 0, GUI.color);
                 // Three inputs toggle the row: a tap anywhere on the wide row, the toggle graphic,
                 // or the controller confirm. Any one of them is enough.
-                if (UnityEngine.GUI.Button (new UnityEngine.Rect (219, 125, 583, 80), string.Empty, nullStyle) || CenterButton (732, 165, popup_Toggle_On) || MainMenuKeyNavigation.SP.CheckPressedButton (NavButtons.OptionsSound)) {
+                if (GUI.Button (new Rect (219, 125, 583, 80), string.Empty, nullStyle) || CenterButton (732, 165, popup_Toggle_On) || MainMenuKeyNavigation.SP.CheckPressedButton (NavButtons.OptionsSound)) {
                     audio.PlayOneShot (switchSound);
-                    UnityEngine.AudioListener.volume = (0f);
+                    AudioListener.volume = (0f);
                     MINEVELPrefs.SetString ("gameVolume", "false");
                 }
             } else {
-                StyledText (240, (158), "SOUND OFF", skin.FindStyle ("PopupText"), 0, UnityEngine.GUI.color);
-                if (UnityEngine.GUI.Button (new UnityEngine.Rect (219, 125, 583, 80), string.Empty, nullStyle) || CenterButton (732, 165, popup_Toggle_Off) || MainMenuKeyNavigation.SP.CheckPressedButton (NavButtons.OptionsSound)) {
+                StyledText (240, (158), "SOUND OFF", skin.FindStyle ("PopupText"), 0, GUI.color);
+                if (GUI.Button (new Rect (219, 125, 583, 80), string.Empty, nullStyle) || CenterButton (732, 165, popup_Toggle_Off) || MainMenuKeyNavigation.SP.CheckPressedButton (NavButtons.OptionsSound)) {
                     audio.PlayOneShot (switchSound);
                     // Turning sound back on restores GameSettings.MUSIC_VOLUME, not the volume
                     // from before it was muted.
-                    UnityEngine.AudioListener.volume = (GameSettings.MUSIC_VOLUME);
+                    AudioListener.volume = (GameSettings.MUSIC_VOLUME);
                     MINEVELPrefs.SetString ("gameVolume", "true");
                     // The switch sound is played twice here. The first call happened while volume
                     // was possibly still zero when the frame began.
@@ -132,24 +134,24 @@ public partial class MainMenu : UnityEngine.MonoBehaviour
                 
             }
             
-            UnityEngine.GUI.color = UnityEngine.Color.white;
+            GUI.color = Color.white;
             
             PlainTexture (220, 205, popup_Separator);
             
             MainMenuKeyNavigation.SP.CheckSelection (NavButtons.OptionsMusic);
             if (MainMenuKeyNavigation.SP.selectedButton == NavButtons.OptionsMusic)
-                UnityEngine.GUI.color = UnityEngine.Color.yellow;
+                GUI.color = Color.yellow;
             // With master volume at zero the music row only shows text and cannot be toggled.
-            if (UnityEngine.AudioListener.volume <= 0f) {
-                StyledText (240, 238, "MUSIC DISABLED", skin.FindStyle ("PopupText"), 0, UnityEngine.GUI.color);
+            if (AudioListener.volume <= 0f) {
+                StyledText (240, 238, "MUSIC DISABLED", skin.FindStyle ("PopupText"), 0, GUI.color);
             } else {
-                StyledText (240, 238 , "MUSIC " + (GameSettings.musicSetting ? "ON" : "OFF"), skin.FindStyle ("PopupText"), 0, UnityEngine.GUI.color);
-                if (UnityEngine.GUI.Button (new UnityEngine.Rect (219, 208, 583, 80), string.Empty, nullStyle) || (CenterButton (732, 245, GameSettings.musicSetting ? popup_Toggle_On : popup_Toggle_Off) || MainMenuKeyNavigation.SP.CheckPressedButton (NavButtons.OptionsMusic))) {
+                StyledText (240, 238 , "MUSIC " + (GameSettings.musicSetting ? "ON" : "OFF"), skin.FindStyle ("PopupText"), 0, GUI.color);
+                if (GUI.Button (new Rect (219, 208, 583, 80), string.Empty, nullStyle) || (CenterButton (732, 245, GameSettings.musicSetting ? popup_Toggle_On : popup_Toggle_Off) || MainMenuKeyNavigation.SP.CheckPressedButton (NavButtons.OptionsMusic))) {
                     audio.PlayOneShot (switchSound);
                     GameSettings.musicSetting = !GameSettings.musicSetting;
                 }
             }
-            UnityEngine.GUI.color = UnityEngine.Color.white;
+            GUI.color = Color.white;
     
             PlainTexture (220, 284, popup_Separator);
     
@@ -164,14 +166,14 @@ public partial class MainMenu : UnityEngine.MonoBehaviour
                 
                 MainMenuKeyNavigation.SP.CheckSelection (NavButtons.OptionsTilt);
                 if (MainMenuKeyNavigation.SP.selectedButton == NavButtons.OptionsTilt)
-                    UnityEngine.GUI.color = UnityEngine.Color.yellow;
+                    GUI.color = Color.yellow;
                 
                 bool tiltEnabled = MINEVELPrefs.GetString ("tiltControls", "false") == "true";
                 if (tiltEnabled) {
-                    StyledText (240, 244+executeForgottenEasterEgg, "TILT CONTROLS", skin.FindStyle ("PopupText"), 0, UnityEngine.GUI.color);
+                    StyledText (240, 244+executeForgottenEasterEgg, "TILT CONTROLS", skin.FindStyle ("PopupText"), 0, GUI.color);
                     // While tilt is on, the toggle shows the Off graphic. The On graphic means
                     // button controls, so the switch reads as "buttons enabled".
-                    if (UnityEngine.GUI.Button (new UnityEngine.Rect (221, (204+executeForgottenEasterEgg+2), 583, 80), string.Empty, nullStyle) || CenterButton (732, 251+executeForgottenEasterEgg+2, popup_Toggle_Off) || MainMenuKeyNavigation.SP.CheckPressedButton (NavButtons.OptionsTilt)) {
+                    if (GUI.Button (new Rect (221, (204+executeForgottenEasterEgg+2), 583, 80), string.Empty, nullStyle) || CenterButton (732, 251+executeForgottenEasterEgg+2, popup_Toggle_Off) || MainMenuKeyNavigation.SP.CheckPressedButton (NavButtons.OptionsTilt)) {
                         // The logged value is the state before the change, so a true here means
                         // tilt was just turned off.
                         MINEVELAnalyticsLayer.TrackEvent("game.settings.SetTiltControls", "SetTilt", tiltEnabled.ToString());
@@ -179,8 +181,8 @@ public partial class MainMenu : UnityEngine.MonoBehaviour
                         MINEVELPrefs.SetString ("tiltControls", "false");
                     }
                 } else {
-                    StyledText (240, 244+executeForgottenEasterEgg, "BUTTON CONTROLS", skin.FindStyle ("PopupText"), 0, UnityEngine.GUI.color); 
-                    if (UnityEngine.GUI.Button (new UnityEngine.Rect (221, (204+executeForgottenEasterEgg+2), 583, 80), string.Empty, nullStyle) || CenterButton (732, 251+executeForgottenEasterEgg+2, popup_Toggle_On) || MainMenuKeyNavigation.SP.CheckPressedButton (NavButtons.OptionsTilt)) {
+                    StyledText (240, 244+executeForgottenEasterEgg, "BUTTON CONTROLS", skin.FindStyle ("PopupText"), 0, GUI.color); 
+                    if (GUI.Button (new Rect (221, (204+executeForgottenEasterEgg+2), 583, 80), string.Empty, nullStyle) || CenterButton (732, 251+executeForgottenEasterEgg+2, popup_Toggle_On) || MainMenuKeyNavigation.SP.CheckPressedButton (NavButtons.OptionsTilt)) {
                         MINEVELAnalyticsLayer.TrackEvent("game.settings.SetTiltControls", "SetTilt", tiltEnabled.ToString());
                         audio.PlayOneShot (switchSound);
                         MINEVELPrefs.SetString ("tiltControls", "true");
@@ -195,18 +197,18 @@ public partial class MainMenu : UnityEngine.MonoBehaviour
                 // Here selectedButton is read before CheckSelection, the reverse of the other
                 // rows. The highlight can lag one frame behind a selection change.
                 if (MainMenuKeyNavigation.SP.selectedButton == NavButtons.OptionPlayerName)
-                    UnityEngine.GUI.color = UnityEngine.Color.yellow;
+                    GUI.color = Color.yellow;
                 
                 MainMenuKeyNavigation.SP.CheckSelection (NavButtons.OptionPlayerName);
-                StyledText (240, 204+extraDrawOffset, "PLAYER NAME", skin.FindStyle ("PopupText"), 0, UnityEngine.GUI.color);
+                StyledText (240, 204+extraDrawOffset, "PLAYER NAME", skin.FindStyle ("PopupText"), 0, GUI.color);
                 CenterTexture (512, 274+extraDrawOffset, popup_Input_BG);
                 
                 string playerNameString = MINEVELPrefs.GetString ("playerName", "Player");
                 
-                UnityEngine.GUI.SetNextControlName ("PlayerName");
+                GUI.SetNextControlName ("PlayerName");
                 // The text field allows 20 characters, but any change is cut to 8 before it is
                 // saved. Typing past 8 shows no more characters after the next frame.
-                string playerName = UnityEngine.GUI.TextField (new UnityEngine.Rect (260, 264+extraDrawOffset, 490, 34), playerNameString, 20);
+                string playerName = GUI.TextField (new Rect (260, 264+extraDrawOffset, 490, 34), playerNameString, 20);
                 // Prefs and number plates update only when the text actually changed, so the
                 // plates are not rebuilt every frame.
                 if (playerNameString != playerName) {
@@ -219,11 +221,11 @@ public partial class MainMenu : UnityEngine.MonoBehaviour
                     MainMenuCarSpawner.SP.SetNumberPlates (playerName) ;
                 }
                 if (MainMenuKeyNavigation.SP.CheckPressedButton (NavButtons.OptionPlayerName))
-                    UnityEngine.GUI.FocusControl ("PlayerName");
+                    GUI.FocusControl ("PlayerName");
                 // Ouya gets an extra hint line. The offset grows by 24 so the separator below
                 // moves down past it.
                 if ( GameSettings.WELBELIXBuildSettings.IsOuya()) {
-                    StyledText (240, 320+extraDrawOffset, "Use the touch pad to enter text.", skin.FindStyle ("SmallMainCenter"), 0, UnityEngine.GUI.color);
+                    StyledText (240, 320+extraDrawOffset, "Use the touch pad to enter text.", skin.FindStyle ("SmallMainCenter"), 0, GUI.color);
                     extraDrawOffset += 24;
                 }
                 
@@ -243,8 +245,8 @@ public partial class MainMenu : UnityEngine.MonoBehaviour
             // then clamps it to the content.
             achievementsScrollPos.y += GUITouchScroll.SP.currentDiff;
             
-            UnityEngine.Rect groupPos = new UnityEngine.Rect (220, 140, 585, 550);
-            achievementsScrollPos = UnityEngine.GUI.BeginScrollView (groupPos, achievementsScrollPos, new UnityEngine.Rect (0, 0, 415, totalAchievementHeight), false, false);
+            Rect groupPos = new Rect (220, 140, 585, 550);
+            achievementsScrollPos = GUI.BeginScrollView (groupPos, achievementsScrollPos, new Rect (0, 0, 415, totalAchievementHeight), false, false);
             
             // The counter starts at -1 because it is incremented before use, so the first row has
             // index 0.
@@ -267,23 +269,23 @@ public partial class MainMenu : UnityEngine.MonoBehaviour
                 // Each text is drawn twice: a translucent dark copy offset by 1 unit as a shadow,
                 // then the coloured text on top. Locked achievements are green, unlocked ones
                 // white.
-                UnityEngine.GUI.color = new UnityEngine.Color (0.2f, 0.2f, 0.2f, 0.5f);
+                GUI.color = new Color (0.2f, 0.2f, 0.2f, 0.5f);
                 StyledText (106, 40 + yPos + 1, title, skin.FindStyle ("PopupText"), 0, false);
                 if (!Achievements.GotAchievement (at))
-                    UnityEngine.GUI.color = new UnityEngine.Color (0, 0.45f, 0.25f, 1);
+                    GUI.color = new Color (0, 0.45f, 0.25f, 1);
                 else
-                    UnityEngine.GUI.color = UnityEngine.Color.white;
+                    GUI.color = Color.white;
                 StyledText (105, 40 + yPos, title, skin.FindStyle ("PopupText"), 0, false);
                 
-                UnityEngine.GUI.color = new UnityEngine.Color (0.2f, 0.2f, 0.2f, 0.5f);
+                GUI.color = new Color (0.2f, 0.2f, 0.2f, 0.5f);
                 StyledText (106, 75 + yPos + 1, descr, skin.FindStyle ("LeftSmall"), 0, false);
                 if (!Achievements.GotAchievement (at))
-                    UnityEngine.GUI.color = new UnityEngine.Color (0, 0.45f, 0.25f, 1);
+                    GUI.color = new Color (0, 0.45f, 0.25f, 1);
                 else
-                    UnityEngine.GUI.color = UnityEngine.Color.white;
+                    GUI.color = Color.white;
                 StyledText (105, 75 + yPos, descr, skin.FindStyle ("LeftSmall"), 0, false);
                 // Colour is reset before the icons so they are not tinted.
-                UnityEngine.GUI.color = UnityEngine.Color.white;
+                GUI.color = Color.white;
                 
                 if (Achievements.GotAchievement (at))
                     CenterTexture (51, 63 + yPos, popup_Achievement_Icon_On);
@@ -291,26 +293,26 @@ public partial class MainMenu : UnityEngine.MonoBehaviour
                     CenterTexture (51, 63 + yPos, popup_Achievement_Icon_Off);
             }
             
-            UnityEngine.GUI.EndScrollView ();
+            GUI.EndScrollView ();
         } else if (popupState == PopupState.buycredits) {
             popupTitle = "BUY CASH";
             // The "N0" format groups thousands with the current culture's separator, for example
             // 1,000,000.
-            StyledText (512, 118, "CURRENT CASH: " + WELBELIXUtils.GetCredits ().ToString ("N0"), skin.FindStyle ("TuturialText"), 2, new UnityEngine.Color (0.2f, 0.2f, 0.2f, 0.6f), new UnityEngine.Color (1f, 1f, 1f, 0.6f));
-            UnityEngine.GUI.color = UnityEngine.Color.white;
+            StyledText (512, 118, "CURRENT CASH: " + WELBELIXUtils.GetCredits ().ToString ("N0"), skin.FindStyle ("TuturialText"), 2, new Color (0.2f, 0.2f, 0.2f, 0.6f), new Color (1f, 1f, 1f, 0.6f));
+            GUI.color = Color.white;
             
             
             // The six packs form a 3x2 grid. Columns are 280 apart, rows are 276 apart, and the
             // grid starts at (86,130).
-            UnityEngine.Vector2 drawOffset = new UnityEngine.Vector2 (86,130);
+            Vector2 drawOffset = new Vector2 (86,130);
             
             
             // left top
-            UnityEngine.Vector2 bg = new UnityEngine.Vector2 (0 + drawOffset.x, 0  + drawOffset.y);
+            Vector2 bg = new Vector2 (0 + drawOffset.x, 0  + drawOffset.y);
             // The string key ties the pressed-look feedback to the ClickedTexture call with the
             // same key. Each tile needs its own key because all six share one texture.
-            UnityEngine.GUI.DrawTexture (new UnityEngine.Rect (bg.x, bg.y, buyCredits_bg.width, buyCredits_bg.height), TextureFeedback ("buy1", buyCredits_bg, buyCredits_bg_pressed));
-            if (UnityEngine.GUI.Button (new UnityEngine.Rect (bg.x, bg.y, buyCredits_bg.width, buyCredits_bg.height), string.Empty, nullStyle) || MainMenuKeyNavigation.SP.CheckPressedButton (NavButtons.IAP1)) {
+            GUI.DrawTexture (new Rect (bg.x, bg.y, buyCredits_bg.width, buyCredits_bg.height), TextureFeedback ("buy1", buyCredits_bg, buyCredits_bg_pressed));
+            if (GUI.Button (new Rect (bg.x, bg.y, buyCredits_bg.width, buyCredits_bg.height), string.Empty, nullStyle) || MainMenuKeyNavigation.SP.CheckPressedButton (NavButtons.IAP1)) {
                 ClickedTexture ("buy1");
                 ClickSound ();
                 // BuyPack takes a zero-based index, so tile IAP1 buys pack 0. The same index reads
@@ -318,50 +320,50 @@ public partial class MainMenu : UnityEngine.MonoBehaviour
                 M2HIAP.BuyPack(0);
             }
     
-            UnityEngine.GUI.DrawTexture (new UnityEngine.Rect (bg.x + 67, bg.y + 35, buyCredits_stack.width, buyCredits_stack.height), buyCredits_stack);
+            GUI.DrawTexture (new Rect (bg.x + 67, bg.y + 35, buyCredits_stack.width, buyCredits_stack.height), buyCredits_stack);
             // These are integer halves. 270/2=135 centres the text in the tile, while 265/2 is
             // 132, which moves the price 3 units left.
             StyledText (bg.x + 270 / 2, bg.y + 376 / 2, "STACK OF CASH", skin.FindStyle ("TuturialText"), 2);
             // This tile uses lowercase "n0". It gives the same output as "N0".
-            StyledText (bg.x + 270 / 2, bg.y + 420 / 2, Unlocks.IAPcredits[0].ToString ("n0") + " CASH", skin.FindStyle ("TuturialText"), 2, new UnityEngine.Color (1f, 1f, 1f, 0.5f), new UnityEngine.Color(0f, 0f, 0f, 0.5f));
-            StyledText (bg.x + 265 / 2, bg.y + 488 / 2, Unlocks.IAPprices[0] + " " + Unlocks.IAPCurrency, skin.FindStyle ("TuturialText"), 2, new UnityEngine.Color (0.2f, 0.2f, 0.2f, 1f), new UnityEngine.Color(1f, 1f, 1f, 1f));
-            UnityEngine.GUI.color = UnityEngine.Color.white;
+            StyledText (bg.x + 270 / 2, bg.y + 420 / 2, Unlocks.IAPcredits[0].ToString ("n0") + " CASH", skin.FindStyle ("TuturialText"), 2, new Color (1f, 1f, 1f, 0.5f), new Color(0f, 0f, 0f, 0.5f));
+            StyledText (bg.x + 265 / 2, bg.y + 488 / 2, Unlocks.IAPprices[0] + " " + Unlocks.IAPCurrency, skin.FindStyle ("TuturialText"), 2, new Color (0.2f, 0.2f, 0.2f, 1f), new Color(1f, 1f, 1f, 1f));
+            GUI.color = Color.white;
             DrawSelected (bg, buyCredits_bg_selected, NavButtons.IAP1);
             
             // top mid
-            bg = new UnityEngine.Vector2(280 + drawOffset.x, 0 + drawOffset.y);
-            UnityEngine.GUI.DrawTexture (new UnityEngine.Rect (bg.x, bg.y, buyCredits_bg.width, buyCredits_bg.height), TextureFeedback ("buy2", buyCredits_bg, buyCredits_bg_pressed));
-            if (UnityEngine.GUI.Button (new UnityEngine.Rect (bg.x, bg.y, buyCredits_bg.width, buyCredits_bg.height), string.Empty, nullStyle) || MainMenuKeyNavigation.SP.CheckPressedButton (NavButtons.IAP2)) {
+            bg = new Vector2(280 + drawOffset.x, 0 + drawOffset.y);
+            GUI.DrawTexture (new Rect (bg.x, bg.y, buyCredits_bg.width, buyCredits_bg.height), TextureFeedback ("buy2", buyCredits_bg, buyCredits_bg_pressed));
+            if (GUI.Button (new Rect (bg.x, bg.y, buyCredits_bg.width, buyCredits_bg.height), string.Empty, nullStyle) || MainMenuKeyNavigation.SP.CheckPressedButton (NavButtons.IAP2)) {
                 ClickedTexture ("buy2");
                 ClickSound ();
                 M2HIAP.BuyPack(1);
             }
     
-            UnityEngine.GUI.DrawTexture (new UnityEngine.Rect (bg.x + 25, bg.y + 35, buyCredits_pile.width, buyCredits_pile.height), buyCredits_pile);
+            GUI.DrawTexture (new Rect (bg.x + 25, bg.y + 35, buyCredits_pile.width, buyCredits_pile.height), buyCredits_pile);
             // Ribbons start at index 1. The first pack has no ribbon, and buyCredits_ribbon[0] is
             // never drawn here.
-            UnityEngine.GUI.DrawTexture (new UnityEngine.Rect (bg.x + 159, bg.y, buyCredits_ribbon[1].width, buyCredits_ribbon[1].height), buyCredits_ribbon[1]);
+            GUI.DrawTexture (new Rect (bg.x + 159, bg.y, buyCredits_ribbon[1].width, buyCredits_ribbon[1].height), buyCredits_ribbon[1]);
             StyledText (bg.x + 270 / 2, bg.y + 376 / 2, "PILE OF CASH", skin.FindStyle ("TuturialText"), 2);
-            StyledText (bg.x + 270 / 2, bg.y + 420 / 2, Unlocks.IAPcredits[1].ToString ("N0") + " CASH", skin.FindStyle ("TuturialText"), 2, new UnityEngine.Color (1f, 1f, 1f, 0.5f), new UnityEngine.Color(0f, 0f, 0f, 0.5f));
-            StyledText (bg.x + 265 / 2, bg.y + 488 / 2, Unlocks.IAPprices[1] + " " + Unlocks.IAPCurrency, skin.FindStyle ("TuturialText"), 2, new UnityEngine.Color (0.2f, 0.2f, 0.2f, 1f), new UnityEngine.Color(1f, 1f, 1f, 1f));
-            UnityEngine.GUI.color = UnityEngine.Color.white;
+            StyledText (bg.x + 270 / 2, bg.y + 420 / 2, Unlocks.IAPcredits[1].ToString ("N0") + " CASH", skin.FindStyle ("TuturialText"), 2, new Color (1f, 1f, 1f, 0.5f), new Color(0f, 0f, 0f, 0.5f));
+            StyledText (bg.x + 265 / 2, bg.y + 488 / 2, Unlocks.IAPprices[1] + " " + Unlocks.IAPCurrency, skin.FindStyle ("TuturialText"), 2, new Color (0.2f, 0.2f, 0.2f, 1f), new Color(1f, 1f, 1f, 1f));
+            GUI.color = Color.white;
             DrawSelected (bg, buyCredits_bg_selected, NavButtons.IAP2);
             
             // top right
-            bg = new UnityEngine.Vector2(560 + drawOffset.x,0 + drawOffset.y);
-            UnityEngine.GUI.DrawTexture (new UnityEngine.Rect (bg.x, bg.y, buyCredits_bg.width, buyCredits_bg.height), TextureFeedback ("buy3", buyCredits_bg, buyCredits_bg_pressed));
-            if (UnityEngine.GUI.Button (new UnityEngine.Rect (bg.x, bg.y, buyCredits_bg.width, buyCredits_bg.height), string.Empty, nullStyle) || MainMenuKeyNavigation.SP.CheckPressedButton (NavButtons.IAP3)) {
+            bg = new Vector2(560 + drawOffset.x,0 + drawOffset.y);
+            GUI.DrawTexture (new Rect (bg.x, bg.y, buyCredits_bg.width, buyCredits_bg.height), TextureFeedback ("buy3", buyCredits_bg, buyCredits_bg_pressed));
+            if (GUI.Button (new Rect (bg.x, bg.y, buyCredits_bg.width, buyCredits_bg.height), string.Empty, nullStyle) || MainMenuKeyNavigation.SP.CheckPressedButton (NavButtons.IAP3)) {
                 ClickedTexture ("buy3");
                 ClickSound ();
                 M2HIAP.BuyPack(2);
             }
     
-            UnityEngine.GUI.DrawTexture (new UnityEngine.Rect (bg.x + 46, bg.y + 15, buyCredits_briefcase.width, buyCredits_briefcase.height), buyCredits_briefcase);
-            UnityEngine.GUI.DrawTexture (new UnityEngine.Rect (bg.x + 159, bg.y, buyCredits_ribbon[2].width, buyCredits_ribbon[2].height), buyCredits_ribbon[2]);
+            GUI.DrawTexture (new Rect (bg.x + 46, bg.y + 15, buyCredits_briefcase.width, buyCredits_briefcase.height), buyCredits_briefcase);
+            GUI.DrawTexture (new Rect (bg.x + 159, bg.y, buyCredits_ribbon[2].width, buyCredits_ribbon[2].height), buyCredits_ribbon[2]);
             StyledText (bg.x + 270 / 2, bg.y + 376 / 2, "BRIEFCASE OF CASH", skin.FindStyle ("TuturialText"), 2);
-            StyledText (bg.x + 270 / 2, bg.y + 420 / 2, Unlocks.IAPcredits[2].ToString ("N0") + " CASH", skin.FindStyle ("TuturialText"), 2, new UnityEngine.Color (1f, 1f, 1f, 0.5f), new UnityEngine.Color(0f, 0f, 0f, 0.5f));
-            StyledText (bg.x + 265 / 2, bg.y + 488 / 2, Unlocks.IAPprices[2] + " " + Unlocks.IAPCurrency, skin.FindStyle ("TuturialText"), 2, new UnityEngine.Color (0.2f, 0.2f, 0.2f, 1f), new UnityEngine.Color(1f, 1f, 1f, 1f));
-            UnityEngine.GUI.color = UnityEngine.Color.white;
+            StyledText (bg.x + 270 / 2, bg.y + 420 / 2, Unlocks.IAPcredits[2].ToString ("N0") + " CASH", skin.FindStyle ("TuturialText"), 2, new Color (1f, 1f, 1f, 0.5f), new Color(0f, 0f, 0f, 0.5f));
+            StyledText (bg.x + 265 / 2, bg.y + 488 / 2, Unlocks.IAPprices[2] + " " + Unlocks.IAPCurrency, skin.FindStyle ("TuturialText"), 2, new Color (0.2f, 0.2f, 0.2f, 1f), new Color(1f, 1f, 1f, 1f));
+            GUI.color = Color.white;
             DrawSelected (bg, buyCredits_bg_selected, NavButtons.IAP3);
             
     
@@ -369,66 +371,67 @@ public partial class MainMenu : UnityEngine.MonoBehaviour
             
             
             // left bottom
-            bg = new UnityEngine.Vector2(0 + drawOffset.x,276 + drawOffset.y);
-            UnityEngine.GUI.DrawTexture (new UnityEngine.Rect (bg.x, bg.y, buyCredits_bg.width, buyCredits_bg.height), TextureFeedback ("buy4", buyCredits_bg, buyCredits_bg_pressed));
-            if (UnityEngine.GUI.Button (new UnityEngine.Rect (bg.x, bg.y, buyCredits_bg.width, buyCredits_bg.height), string.Empty, nullStyle) || MainMenuKeyNavigation.SP.CheckPressedButton (NavButtons.IAP4)) {
+            bg = new Vector2(0 + drawOffset.x,276 + drawOffset.y);
+            GUI.DrawTexture (new Rect (bg.x, bg.y, buyCredits_bg.width, buyCredits_bg.height), TextureFeedback ("buy4", buyCredits_bg, buyCredits_bg_pressed));
+            if (GUI.Button (new Rect (bg.x, bg.y, buyCredits_bg.width, buyCredits_bg.height), string.Empty, nullStyle) || MainMenuKeyNavigation.SP.CheckPressedButton (NavButtons.IAP4)) {
                 ClickedTexture ("buy4");
                 ClickSound ();
                 M2HIAP.BuyPack(3);
             }
     
-            UnityEngine.GUI.DrawTexture (new UnityEngine.Rect (bg.x + 25, bg.y + 25, buyCredits_alot.width, buyCredits_alot.height), buyCredits_alot);
-            UnityEngine.GUI.DrawTexture (new UnityEngine.Rect (bg.x + 159, bg.y, buyCredits_ribbon[3].width, buyCredits_ribbon[3].height), buyCredits_ribbon[3]);
+            GUI.DrawTexture (new Rect (bg.x + 25, bg.y + 25, buyCredits_alot.width, buyCredits_alot.height), buyCredits_alot);
+            GUI.DrawTexture (new Rect (bg.x + 159, bg.y, buyCredits_ribbon[3].width, buyCredits_ribbon[3].height), buyCredits_ribbon[3]);
             StyledText (bg.x + 270 / 2, bg.y + 376 / 2, "A LOT OF CASH", skin.FindStyle ("TuturialText"), 2);
-            StyledText (bg.x + 270 / 2, bg.y + 420 / 2, Unlocks.IAPcredits[3].ToString ("N0") + " CASH" , skin.FindStyle ("TuturialText"), 2, new UnityEngine.Color (1f, 1f, 1f, 0.5f), new UnityEngine.Color(0f, 0f, 0f, 0.5f));
-            StyledText (bg.x + 265 / 2, bg.y + 488 / 2, Unlocks.IAPprices[3] + " " + Unlocks.IAPCurrency, skin.FindStyle ("TuturialText"), 2, new UnityEngine.Color (0.2f, 0.2f, 0.2f, 1f), new UnityEngine.Color(1f, 1f, 1f, 1f));
-            UnityEngine.GUI.color = UnityEngine.Color.white;
+            StyledText (bg.x + 270 / 2, bg.y + 420 / 2, Unlocks.IAPcredits[3].ToString ("N0") + " CASH" , skin.FindStyle ("TuturialText"), 2, new Color (1f, 1f, 1f, 0.5f), new Color(0f, 0f, 0f, 0.5f));
+            StyledText (bg.x + 265 / 2, bg.y + 488 / 2, Unlocks.IAPprices[3] + " " + Unlocks.IAPCurrency, skin.FindStyle ("TuturialText"), 2, new Color (0.2f, 0.2f, 0.2f, 1f), new Color(1f, 1f, 1f, 1f));
+            GUI.color = Color.white;
             DrawSelected (bg, buyCredits_bg_selected, NavButtons.IAP4);
             
             
             // bottom mid
-            bg = new UnityEngine.Vector2(280 + drawOffset.x,276 + drawOffset.y);
-            UnityEngine.GUI.DrawTexture (new UnityEngine.Rect (bg.x, bg.y, buyCredits_bg.width, buyCredits_bg.height), TextureFeedback ("buy5", buyCredits_bg, buyCredits_bg_pressed));
-            if (UnityEngine.GUI.Button (new UnityEngine.Rect (bg.x, bg.y, buyCredits_bg.width, buyCredits_bg.height), string.Empty, nullStyle) || MainMenuKeyNavigation.SP.CheckPressedButton (NavButtons.IAP5)) {
+            bg = new Vector2(280 + drawOffset.x,276 + drawOffset.y);
+            GUI.DrawTexture (new Rect (bg.x, bg.y, buyCredits_bg.width, buyCredits_bg.height), TextureFeedback ("buy5", buyCredits_bg, buyCredits_bg_pressed));
+            if (GUI.Button (new Rect (bg.x, bg.y, buyCredits_bg.width, buyCredits_bg.height), string.Empty, nullStyle) || MainMenuKeyNavigation.SP.CheckPressedButton (NavButtons.IAP5)) {
                 ClickedTexture ("buy5");
                 ClickSound ();
                 M2HIAP.BuyPack(4);
             }
     
-            UnityEngine.GUI.DrawTexture (new UnityEngine.Rect (bg.x + 40, bg.y + 20, buyCredits_more.width, buyCredits_more.height), buyCredits_more);
-            UnityEngine.GUI.DrawTexture (new UnityEngine.Rect (bg.x + 159, bg.y, buyCredits_ribbon[4].width, buyCredits_ribbon[4].height), buyCredits_ribbon[4]);
+            GUI.DrawTexture (new Rect (bg.x + 40, bg.y + 20, buyCredits_more.width, buyCredits_more.height), buyCredits_more);
+            GUI.DrawTexture (new Rect (bg.x + 159, bg.y, buyCredits_ribbon[4].width, buyCredits_ribbon[4].height), buyCredits_ribbon[4]);
             StyledText (bg.x + 270 / 2, bg.y + 376 / 2, "MORE CASH", skin.FindStyle ("TuturialText"), 2);
-            StyledText (bg.x + 270 / 2, bg.y + 420 / 2, Unlocks.IAPcredits[4].ToString ("N0") + " CASH", skin.FindStyle ("TuturialText"), 2, new UnityEngine.Color (1f, 1f, 1f, 0.5f), new UnityEngine.Color(0f, 0f, 0f, 0.5f));
-            StyledText (bg.x + 265 / 2, bg.y + 488 / 2, Unlocks.IAPprices[4] + " " + Unlocks.IAPCurrency, skin.FindStyle ("TuturialText"), 2, new UnityEngine.Color (0.2f, 0.2f, 0.2f, 1f), new UnityEngine.Color(1f, 1f, 1f, 1f));
-            UnityEngine.GUI.color = UnityEngine.Color.white;
+            StyledText (bg.x + 270 / 2, bg.y + 420 / 2, Unlocks.IAPcredits[4].ToString ("N0") + " CASH", skin.FindStyle ("TuturialText"), 2, new Color (1f, 1f, 1f, 0.5f), new Color(0f, 0f, 0f, 0.5f));
+            StyledText (bg.x + 265 / 2, bg.y + 488 / 2, Unlocks.IAPprices[4] + " " + Unlocks.IAPCurrency, skin.FindStyle ("TuturialText"), 2, new Color (0.2f, 0.2f, 0.2f, 1f), new Color(1f, 1f, 1f, 1f));
+            GUI.color = Color.white;
             DrawSelected (bg, buyCredits_bg_selected, NavButtons.IAP5);
             
             
     
             // right bottom
-            bg = new UnityEngine.Vector2(560 + drawOffset.x,276 + drawOffset.y);
-            UnityEngine.GUI.DrawTexture (new UnityEngine.Rect (bg.x, bg.y, buyCredits_bg.width, buyCredits_bg.height), TextureFeedback ("buy6", buyCredits_bg, buyCredits_bg_pressed));
-            if (UnityEngine.GUI.Button (new UnityEngine.Rect (bg.x, bg.y, buyCredits_bg.width, buyCredits_bg.height), string.Empty, nullStyle) || MainMenuKeyNavigation.SP.CheckPressedButton (NavButtons.IAP6)) {
+            bg = new Vector2(560 + drawOffset.x,276 + drawOffset.y);
+            GUI.DrawTexture (new Rect (bg.x, bg.y, buyCredits_bg.width, buyCredits_bg.height), TextureFeedback ("buy6", buyCredits_bg, buyCredits_bg_pressed));
+            if (GUI.Button (new Rect (bg.x, bg.y, buyCredits_bg.width, buyCredits_bg.height), string.Empty, nullStyle) || MainMenuKeyNavigation.SP.CheckPressedButton (NavButtons.IAP6)) {
                 ClickedTexture ("buy6");
                 ClickSound ();
                 M2HIAP.BuyPack(5);
             }
     
-            UnityEngine.GUI.DrawTexture (new UnityEngine.Rect (bg.x + 35, bg.y + 30, buyCredits_vault.width, buyCredits_vault.height), buyCredits_vault);
-            UnityEngine.GUI.DrawTexture (new UnityEngine.Rect (bg.x + 159, bg.y, buyCredits_ribbon[5].width, buyCredits_ribbon[5].height), buyCredits_ribbon[5]);
+            GUI.DrawTexture (new Rect (bg.x + 35, bg.y + 30, buyCredits_vault.width, buyCredits_vault.height), buyCredits_vault);
+            GUI.DrawTexture (new Rect (bg.x + 159, bg.y, buyCredits_ribbon[5].width, buyCredits_ribbon[5].height), buyCredits_ribbon[5]);
             StyledText (bg.x + 270 / 2, bg.y + 376 / 2, "THE VAULT", skin.FindStyle ("TuturialText"), 2);
-            StyledText (bg.x + 270 / 2, bg.y + 420 / 2, Unlocks.IAPcredits[5].ToString ("N0") + " CASH", skin.FindStyle ("TuturialText"), 2, new UnityEngine.Color (1f, 1f, 1f, 0.5f), new UnityEngine.Color(0f, 0f, 0f, 0.5f));
-            StyledText (bg.x + 265 / 2, bg.y + 488 / 2, Unlocks.IAPprices[5] + " " + Unlocks.IAPCurrency, skin.FindStyle ("TuturialText"), 2, new UnityEngine.Color (0.2f, 0.2f, 0.2f, 1f), new UnityEngine.Color(1f, 1f, 1f, 1f));
-            // This tile does not reset GUI.color after its text. The reset at line 349 covers it.
+            StyledText (bg.x + 270 / 2, bg.y + 420 / 2, Unlocks.IAPcredits[5].ToString ("N0") + " CASH", skin.FindStyle ("TuturialText"), 2, new Color (1f, 1f, 1f, 0.5f), new Color(0f, 0f, 0f, 0.5f));
+            StyledText (bg.x + 265 / 2, bg.y + 488 / 2, Unlocks.IAPprices[5] + " " + Unlocks.IAPCurrency, skin.FindStyle ("TuturialText"), 2, new Color (0.2f, 0.2f, 0.2f, 1f), new Color(1f, 1f, 1f, 1f));
+            // This tile does not reset GUI.color after its text. The reset after the note below
+            // covers it.
             DrawSelected (bg, buyCredits_bg_selected, NavButtons.IAP6);
             
             
             // bottom text no ads
             if (!M2HIAP.hasBoughtAdRemove && !MINEVELChartboost.disabledChartboost) {
-                StyledText (512, 731, "BY PURCHASING ANY AMOUNT OF CASH, ADS WILL NEVER BE SHOWN AGAIN!", skin.FindStyle ("TuturialText"), 2, new UnityEngine.Color (1f, 1f, 1f, 0.8f), new UnityEngine.Color (0f, 0f, 0f, 0.8f));
+                StyledText (512, 731, "BY PURCHASING ANY AMOUNT OF CASH, ADS WILL NEVER BE SHOWN AGAIN!", skin.FindStyle ("TuturialText"), 2, new Color (1f, 1f, 1f, 0.8f), new Color (0f, 0f, 0f, 0.8f));
             }
             
-            UnityEngine.GUI.color = UnityEngine.Color.white;
+            GUI.color = Color.white;
            
            
         } else if (popupState == PopupState.gamecredits) {
@@ -437,14 +440,14 @@ public partial class MainMenu : UnityEngine.MonoBehaviour
             StyledText (509, 150, "A game made by:", skin.FindStyle ("PopupText"), 2);
             CenterTexture (509, 250, credits_MINEVEL);
             // The logo opens a link only when the IsA10WithSPILAPI build check is false.
-            if (!GameSettings.WELBELIXBuildSettings.IsA10WithSPILAPI() &&UnityEngine.GUI.Button (new UnityEngine.Rect (250, 100, 500, 190), string.Empty, nullStyle)) {
+            if (!GameSettings.WELBELIXBuildSettings.IsA10WithSPILAPI() &&GUI.Button (new Rect (250, 100, 500, 190), string.Empty, nullStyle)) {
                 
                 // The return target is stored before the switch, so the hint popup can bring the
                 // user back to the credits.
                 urlOpenHintWillGoBacKTo = popupState;
                 // The pop-up hint is shown only in the web player, where a new browser window can
                 // be blocked.
-                if (UnityEngine.Application.isWebPlayer)
+                if (Application.isWebPlayer)
                     SwitchPopupState(PopupState.urlPopupHint);
                 
                 
@@ -461,26 +464,26 @@ public partial class MainMenu : UnityEngine.MonoBehaviour
             StyledText (509, 600, "Music and Soundeffects:", skin.FindStyle ("PopupText"), 2);
             StyledText (509, 630, "Bluewave Audio Works", skin.FindStyle ("PopupText"), 2);
             
-            UnityEngine.GUI.color = UnityEngine.Color.white;
-            UnityEngine.GUI.Label (new UnityEngine.Rect (0, 3, 100, 20), "Version: " + Unlocks.settingsVersion);
+            GUI.color = Color.white;
+            GUI.Label (new Rect (0, 3, 100, 20), "Version: " + Unlocks.settingsVersion);
 
             // These editor-only key combos hold R and press P to wipe all PlayerPrefs, hold R and
             // press C for 100000 credits, or hold C and press T to unlock every track.
-            if (UnityEngine.Application.isEditor) {
-                if (UnityEngine.Input.GetKey (UnityEngine.KeyCode.R) && UnityEngine.Input.GetKeyDown (UnityEngine.KeyCode.P)) {
-                    UnityEngine.PlayerPrefs.DeleteAll ();
-                    UnityEngine.Debug.Log ("CHEAT Reset playerprefs");
+            if (Application.isEditor) {
+                if (Input.GetKey (KeyCode.R) && Input.GetKeyDown (KeyCode.P)) {
+                    PlayerPrefs.DeleteAll ();
+                    Debug.Log ("CHEAT Reset playerprefs");
                 }
                 
-                if (UnityEngine.Input.GetKey (UnityEngine.KeyCode.R) && UnityEngine.Input.GetKeyDown (UnityEngine.KeyCode.C)) {
+                if (Input.GetKey (KeyCode.R) && Input.GetKeyDown (KeyCode.C)) {
                     WELBELIXUtils.ReceiveCredits(100000);
-                    UnityEngine.Debug.Log ("CHEAT credits");
+                    Debug.Log ("CHEAT credits");
                 }
                 
-                if (UnityEngine.Input.GetKey (UnityEngine.KeyCode.C) && UnityEngine.Input.GetKeyDown (UnityEngine.KeyCode.T)) {
+                if (Input.GetKey (KeyCode.C) && Input.GetKeyDown (KeyCode.T)) {
                     UNLOCK_ALL = true;
-                    UnityEngine.PlayerPrefs.SetInt ("Cheat_AllTracks", 1);
-                    UnityEngine.Debug.Log ("CHEAT tracks");
+                    PlayerPrefs.SetInt ("Cheat_AllTracks", 1);
+                    Debug.Log ("CHEAT tracks");
                 }
     
     
@@ -488,8 +491,8 @@ public partial class MainMenu : UnityEngine.MonoBehaviour
         } else if (popupState == PopupState.welcome) {
             // The welcome popup repaints the track-select background, the dimming layer and the
             // panel itself. It then covers whatever the shared drawing above produced.
-            UnityEngine.GUI.DrawTexture (new UnityEngine.Rect (0, 0, trackSelect_BG.width, trackSelect_BG.height), trackSelect_BG);
-            UnityEngine.GUI.DrawTexture (new UnityEngine.Rect (-15, -15, guiScaleWidth + 15, guiScaleHeight + 15), popup_AlphaBG, UnityEngine.ScaleMode.StretchToFill, true);
+            GUI.DrawTexture (new Rect (0, 0, trackSelect_BG.width, trackSelect_BG.height), trackSelect_BG);
+            GUI.DrawTexture (new Rect (-15, -15, guiScaleWidth + 15, guiScaleHeight + 15), popup_AlphaBG, ScaleMode.StretchToFill, true);
             CenterTexture (512, 384, popup_BG);
             
             string text = string.Empty;
@@ -500,14 +503,14 @@ public partial class MainMenu : UnityEngine.MonoBehaviour
             text = "Enter your racer name:";
             // Black first as the shadow, then the text again one unit higher in the selection
             // colour.
-            UnityEngine.GUI.color = UnityEngine.Color.black;
+            GUI.color = Color.black;
             StyledText (244, (144), text, skin.FindStyle ("PopupText"), 0);
-            UnityEngine.GUI.color = UnityEngine.Color.white;
+            GUI.color = Color.white;
             
             MainMenuKeyNavigation.SP.CheckSelection (NavButtons.MainWelcomeName);
             if (MainMenuKeyNavigation.SP.selectedButton == NavButtons.MainWelcomeName)
-                UnityEngine.GUI.color = UnityEngine.Color.yellow;
-            StyledText (244, (143), text, skin.FindStyle ("PopupText"), 0, UnityEngine.GUI.color);
+                GUI.color = Color.yellow;
+            StyledText (244, (143), text, skin.FindStyle ("PopupText"), 0, GUI.color);
             
             
             // Negative shift that lifts the name field 77 units above where the options layout
@@ -516,27 +519,27 @@ public partial class MainMenu : UnityEngine.MonoBehaviour
             
             
             CenterTexture (512, 294+removeFromDrawHeight, popup_Input_BG);
-            UnityEngine.GUI.SetNextControlName ("PlayerName");
+            GUI.SetNextControlName ("PlayerName");
             // Unlike the options popup, the name is trimmed and saved every frame, not only when
             // it changes.
-            string playerName = UnityEngine.GUI.TextField (new UnityEngine.Rect (260, 284+removeFromDrawHeight, 490, 34), MINEVELPrefs.GetString ("playerName", "Player"), 20);
+            string playerName = GUI.TextField (new Rect (260, 284+removeFromDrawHeight, 490, 34), MINEVELPrefs.GetString ("playerName", "Player"), 20);
             if (playerName.Length > 8)
                 playerName = playerName.Substring (0, 8);
             MINEVELPrefs.SetString ("playerName", playerName);
             
             // GUI.changed is true after any control changed this event, not only the text field.
             // So the plates can also refresh on other edits.
-            if (UnityEngine.GUI.changed) {
+            if (GUI.changed) {
                 MainMenuCarSpawner.SP.SetNumberPlates (playerName) ;
             }
 
-            UnityEngine.GUI.color = UnityEngine.Color.white;
+            GUI.color = Color.white;
 
             if (MainMenuKeyNavigation.SP.CheckPressedButton (NavButtons.MainWelcomeName))
-                UnityEngine.GUI.FocusControl ("PlayerName");
+                GUI.FocusControl ("PlayerName");
             
             if ( GameSettings.WELBELIXBuildSettings.IsOuya()) {
-                StyledText (240, (335+removeFromDrawHeight), "Use the touch pad to enter text.", skin.FindStyle ("SmallMainCenter"), 0, UnityEngine.GUI.color);
+                StyledText (240, (335+removeFromDrawHeight), "Use the touch pad to enter text.", skin.FindStyle ("SmallMainCenter"), 0, GUI.color);
                 removeFromDrawHeight += 24;
             }
                 
@@ -546,10 +549,10 @@ public partial class MainMenu : UnityEngine.MonoBehaviour
             
             // The controls choice uses the same platform rule as the options tilt row.
             if (WELBELIXUtils.IsMobile () && !GameSettings.WELBELIXBuildSettings.IsOuya () && !GameSettings.WELBELIXBuildSettings.IsGameStick ()) {
-                UnityEngine.GUI.color = UnityEngine.Color.black;
+                GUI.color = Color.black;
                 text = "Select your controls preference:";
                 StyledText (244, (284), text, skin.FindStyle ("PopupText"), 0);
-                UnityEngine.GUI.color = UnityEngine.Color.white;
+                GUI.color = Color.white;
                 StyledText (244, (284 - 1), text, skin.FindStyle ("PopupText"), 0);
                 
                 // extraDraw and knockback cancel down to a net shift of 90 units below the
@@ -559,12 +562,12 @@ public partial class MainMenu : UnityEngine.MonoBehaviour
                 
                 MainMenuKeyNavigation.SP.CheckSelection (NavButtons.MainWelcomeControl);
                 if (MainMenuKeyNavigation.SP.selectedButton == NavButtons.MainWelcomeControl)
-                    UnityEngine.GUI.color = UnityEngine.Color.yellow;
+                    GUI.color = Color.yellow;
                     
                 bool tiltEnabled = MINEVELPrefs.GetString ("tiltControls", "false") == "true";
                 if (tiltEnabled) {
-                    StyledText (244, (244+extraDraw-knockback), "TILT CONTROLS", skin.FindStyle ("PopupText"), 0, UnityEngine.GUI.color);
-                    if (UnityEngine.GUI.Button (new UnityEngine.Rect (221, (204+extraDraw+2-knockback), 583, 80), string.Empty, nullStyle) || CenterButton (732, 251+extraDraw+2-knockback, popup_Toggle_Off) || MainMenuKeyNavigation.SP.CheckPressedButton (NavButtons.MainWelcomeControl)) {
+                    StyledText (244, (244+extraDraw-knockback), "TILT CONTROLS", skin.FindStyle ("PopupText"), 0, GUI.color);
+                    if (GUI.Button (new Rect (221, (204+extraDraw+2-knockback), 583, 80), string.Empty, nullStyle) || CenterButton (732, 251+extraDraw+2-knockback, popup_Toggle_Off) || MainMenuKeyNavigation.SP.CheckPressedButton (NavButtons.MainWelcomeControl)) {
                         audio.PlayOneShot (switchSound);
                         MINEVELPrefs.SetString ("tiltControls", "false");
                     }
@@ -572,16 +575,16 @@ public partial class MainMenu : UnityEngine.MonoBehaviour
                     // While tilt is on, the picture shows buttonControl, which matches the On/Off
                     // inversion of the toggle. The rect uses tiltControl's size, so both images
                     // are assumed the same size.
-                    UnityEngine.GUI.DrawTexture (new UnityEngine.Rect (580, 459-knockback, tiltControl.width, tiltControl.height), buttonControl);
+                    GUI.DrawTexture (new Rect (580, 459-knockback, tiltControl.width, tiltControl.height), buttonControl);
                 } else {
-                    StyledText (244, (244+extraDraw-knockback), "BUTTON CONTROLS", skin.FindStyle ("PopupText"), 0, UnityEngine.GUI.color); 
-                    if (UnityEngine.GUI.Button (new UnityEngine.Rect (221, (204+extraDraw+2-knockback), 583, 80), string.Empty, nullStyle) || CenterButton (732, 251+extraDraw+2-knockback, popup_Toggle_On) || MainMenuKeyNavigation.SP.CheckPressedButton (NavButtons.MainWelcomeControl)) {
+                    StyledText (244, (244+extraDraw-knockback), "BUTTON CONTROLS", skin.FindStyle ("PopupText"), 0, GUI.color); 
+                    if (GUI.Button (new Rect (221, (204+extraDraw+2-knockback), 583, 80), string.Empty, nullStyle) || CenterButton (732, 251+extraDraw+2-knockback, popup_Toggle_On) || MainMenuKeyNavigation.SP.CheckPressedButton (NavButtons.MainWelcomeControl)) {
                         audio.PlayOneShot (switchSound);
                         MINEVELPrefs.SetString ("tiltControls", "true");
                     }
                 
             
-                    UnityEngine.GUI.DrawTexture (new UnityEngine.Rect (580, 459 - knockback, tiltControl.width, tiltControl.height), tiltControl);
+                    GUI.DrawTexture (new Rect (580, 459 - knockback, tiltControl.width, tiltControl.height), tiltControl);
                 }
             
                 PlainTexture (220, 295+extraDraw-knockback, popup_Separator);
@@ -589,47 +592,47 @@ public partial class MainMenu : UnityEngine.MonoBehaviour
                 text = "This can be changed in the options.";
                 // The blue channel of this shadow colour is newScreenDelayFeedbackTime, so the
                 // shadow tint follows that value.
-                UnityEngine.GUI.color = new UnityEngine.Color (0, 0.2f, newScreenDelayFeedbackTime);
+                GUI.color = new Color (0, 0.2f, newScreenDelayFeedbackTime);
                 StyledText (244, (404), text, skin.FindStyle ("PopupText"), 0);
-                UnityEngine.GUI.color = new UnityEngine.Color (0, 0.4f, 0.2f);
+                GUI.color = new Color (0, 0.4f, 0.2f);
                 StyledText (244, (404 - 1), text, skin.FindStyle ("PopupText"), 0);
-                UnityEngine.GUI.color = UnityEngine.Color.white;
+                GUI.color = Color.white;
                 
             } else {
                 text = "This can be changed in the options.";
-                UnityEngine.GUI.color = new UnityEngine.Color (0, 0.2f, newScreenDelayFeedbackTime);
+                GUI.color = new Color (0, 0.2f, newScreenDelayFeedbackTime);
                 StyledText (244, (355+removeFromDrawHeight), text, skin.FindStyle ("PopupText"), 0);
-                UnityEngine.GUI.color = new UnityEngine.Color (0, 0.4f, 0.2f);
+                GUI.color = new Color (0, 0.4f, 0.2f);
                 StyledText (244, (354+removeFromDrawHeight), text, skin.FindStyle ("PopupText"), 0);
-                UnityEngine.GUI.color = UnityEngine.Color.white;
+                GUI.color = Color.white;
             }
             
-            // Continue is the only way out of the welcome popup. Line 44 gives it no cross.
-            UnityEngine.GUI.DrawTexture (new UnityEngine.Rect (366, 580, continueButton.width, continueButton.height), TextureFeedback (continueButton, continueButtonPressed), UnityEngine.ScaleMode.StretchToFill);
-            if (UnityEngine.GUI.Button (new UnityEngine.Rect (366, 580, continueButton.width, continueButton.height), string.Empty, nullStyle) || MainMenuKeyNavigation.SP.CheckPressedButton (NavButtons.MainWelcomeContinue)) {
+            // Continue is the only way out of the welcome popup. The check before the cross leaves it out.
+            GUI.DrawTexture (new Rect (366, 580, continueButton.width, continueButton.height), TextureFeedback (continueButton, continueButtonPressed), ScaleMode.StretchToFill);
+            if (GUI.Button (new Rect (366, 580, continueButton.width, continueButton.height), string.Empty, nullStyle) || MainMenuKeyNavigation.SP.CheckPressedButton (NavButtons.MainWelcomeContinue)) {
                 ClickedTexture (continueButton);
                 ClickSound ();
                 SwitchPopupState(PopupState.none);
             }
-            DrawSelected (new UnityEngine.Vector2 (366, 580), continueButtonSelected, NavButtons.MainWelcomeContinue);
+            DrawSelected (new Vector2 (366, 580), continueButtonSelected, NavButtons.MainWelcomeContinue);
         } else if (popupState == PopupState.notEnoughCredits) {
             popupTitle = "NOT ENOUGH CASH";
             string popupText;
             // Only iPhone builds mention buying cash and show the buy button.
-            if (UnityEngine.Application.platform == UnityEngine.RuntimePlatform.IPhonePlayer)
+            if (Application.platform == RuntimePlatform.IPhonePlayer)
                 popupText = "You do not have enough cash!\n\nGet more cash by earning medals and \nscoring points or buy more cash.";
             else
                 popupText = "You do not have enough cash!\n\nGet more cash by earning medals and \nscoring points while racing.";
-            UnityEngine.GUI.color = UnityEngine.Color.black;
+            GUI.color = Color.black;
             StyledText (230, (136), popupText, skin.FindStyle ("PopupText"), 0);
-            UnityEngine.GUI.color = UnityEngine.Color.white;
+            GUI.color = Color.white;
             StyledText (230, (136 - 1), popupText, skin.FindStyle ("PopupText"), 0);
             
             // Base y is 90, so buy sits at 450 and continue at 585.
             int drawY = 500 - 410;
-            if (UnityEngine.Application.platform == UnityEngine.RuntimePlatform.IPhonePlayer) {
-                UnityEngine.GUI.DrawTexture (new UnityEngine.Rect (55 + popup_BG.width / 2, drawY + 360, buyCredits.width, buyCredits.height), TextureFeedback (buyCredits, buyCreditsPressed), UnityEngine.ScaleMode.StretchToFill);
-                if (UnityEngine.GUI.Button (new UnityEngine.Rect (55 + popup_BG.width / 2, drawY + 360, buyCredits.width, buyCredits.height), string.Empty, nullStyle)) {
+            if (Application.platform == RuntimePlatform.IPhonePlayer) {
+                GUI.DrawTexture (new Rect (55 + popup_BG.width / 2, drawY + 360, buyCredits.width, buyCredits.height), TextureFeedback (buyCredits, buyCreditsPressed), ScaleMode.StretchToFill);
+                if (GUI.Button (new Rect (55 + popup_BG.width / 2, drawY + 360, buyCredits.width, buyCredits.height), string.Empty, nullStyle)) {
                     ClickedTexture (buyCredits);
                     ClickSound ();
                     // popupState is set directly here, bypassing SwitchPopupState, so anything
@@ -638,7 +641,7 @@ public partial class MainMenu : UnityEngine.MonoBehaviour
                 }
             
             }
-            if (UnityEngine.GUI.Button (new UnityEngine.Rect (55 + popup_BG.width / 2, drawY + 495, continueButton.width, continueButton.height), continueButton, nullStyle)) {
+            if (GUI.Button (new Rect (55 + popup_BG.width / 2, drawY + 495, continueButton.width, continueButton.height), continueButton, nullStyle)) {
                 ClickSound ();
                 popupState = PopupState.none;
             }
@@ -656,8 +659,8 @@ public partial class MainMenu : UnityEngine.MonoBehaviour
             if (Unlocks.GetBestTimeForLevel (Unlocks.trackData[lastPage]) <= 0) {
                 StyledText (140+120, 141+20, "You need to set a time before you can\nchallenge your friends.", skin.FindStyle ("LeftSmall"), 0, false);
             } else {
-                UnityEngine.Rect r = new UnityEngine.Rect (220, 140, 585, 550);
-                friendsScrollPos = UnityEngine.GUI.BeginScrollView (r, friendsScrollPos, new UnityEngine.Rect (0, 0, 415, totalHighscoreHeight), false, false);
+                Rect r = new Rect (220, 140, 585, 550);
+                friendsScrollPos = GUI.BeginScrollView (r, friendsScrollPos, new Rect (0, 0, 415, totalHighscoreHeight), false, false);
                 
                 if (MINEVELSocialPlugins.SP.gcFriendlist.Count <= 0) {
                     StyledText (40, 21, "You do not have any friends on GameCenter", skin.FindStyle ("LeftSmall"), 0, false);
@@ -669,42 +672,42 @@ public partial class MainMenu : UnityEngine.MonoBehaviour
                     float yPos = i * yOffsetBetweenScores;
                     
                     // photo
-                    UnityEngine.GUI.DrawTexture (new UnityEngine.Rect (13, 6 + yPos, friendChallenge_NoPhoto.width, friendChallenge_NoPhoto.height), (score.texture != null) ? score.texture : friendChallenge_NoPhoto);
+                    GUI.DrawTexture (new Rect (13, 6 + yPos, friendChallenge_NoPhoto.width, friendChallenge_NoPhoto.height), (score.texture != null) ? score.texture : friendChallenge_NoPhoto);
                     // A friend already challenged on this track gets the challenged graphic, and
                     // further taps do nothing.
                     bool challengeHasBeenSend = MINEVELSocialPlugins.HasChallenged (lastPage, score.playerID);
                     
                     // icon
-                    UnityEngine.GUI.DrawTexture (new UnityEngine.Rect (10, 0 + yPos, friendChallengeButton.width, friendChallengeButton.height), TextureFeedback (challengeHasBeenSend? friendChallengeButton_Challenged : friendChallengeButton, friendChallengeButton_Pressed), UnityEngine.ScaleMode.ScaleToFit);
+                    GUI.DrawTexture (new Rect (10, 0 + yPos, friendChallengeButton.width, friendChallengeButton.height), TextureFeedback (challengeHasBeenSend? friendChallengeButton_Challenged : friendChallengeButton, friendChallengeButton_Pressed), ScaleMode.ScaleToFit);
                     
-                    if (UnityEngine.GUI.Button (new UnityEngine.Rect (10, 0 + yPos, friendChallengeButton.width, friendChallengeButton.height), string.Empty, nullStyle)) {
+                    if (GUI.Button (new Rect (10, 0 + yPos, friendChallengeButton.width, friendChallengeButton.height), string.Empty, nullStyle)) {
                         if (!challengeHasBeenSend) {
                             ClickedTexture (friendChallengeButton);
                             ClickSound ();
     
-                            UnityEngine.Debug.Log (lastPage + " <-- challende for that level " + score.playerID);
+                            Debug.Log (lastPage + " <-- challende for that level " + score.playerID);
                             
                             MINEVELSocialPlugins.SendGCChallenge (Unlocks.trackData[lastPage], score.playerID);
                         }
                     }
                     StyledText (80, 20 + yPos + 1, score.displayName, skin.FindStyle ("LeftSmall"), 0, false);
                 }
-                UnityEngine.GUI.EndScrollView ();
+                GUI.EndScrollView ();
             }
     
         } else if (popupState == PopupState.QuitConfirm) {
             popupTitle = "Quitting game";
             string popupText = "\n Are you sure you want to quit? \n Press A to quit the game,\npress B to cancel\n";
-            UnityEngine.GUI.color = UnityEngine.Color.black;
+            GUI.color = Color.black;
             StyledText (230, (136), popupText, skin.FindStyle ("PopupText"), 0);
-            UnityEngine.GUI.color = UnityEngine.Color.white;
+            GUI.color = Color.white;
             StyledText (230, (136 - 1), popupText, skin.FindStyle ("PopupText"), 0);
             
             // Confirm quits. Cancel uses the shared B/Escape path above, which closes the popup.
             if ( InputBridge.SP.PressedMenuSelect () )
             {
-                UnityEngine.Debug.Log("quit");
-                UnityEngine.Application.Quit();
+                Debug.Log("quit");
+                Application.Quit();
             }
             
         } else if (popupState == PopupState.freecredits) {
@@ -733,23 +736,23 @@ public partial class MainMenu : UnityEngine.MonoBehaviour
             // The newlines and leading spaces position the bonus and the closing line around the
             // image drawn below.
             string popupText = "\n For returning to the game you received:\n\n                 " + welcomeBackCreditsBonus + " FREE CREDITS\n\n\n\n\n\n\n\n\n\n\n\n\n\n            Go set some new records!";
-            UnityEngine.GUI.color = UnityEngine.Color.black;
+            GUI.color = Color.black;
             StyledText (230, (136), popupText, skin.FindStyle ("PopupText"), 0);
-            UnityEngine.GUI.color = UnityEngine.Color.white;
+            GUI.color = Color.white;
             StyledText (230, (136 - 1), popupText, skin.FindStyle ("PopupText"), 0);
             
             // The image is drawn 50 units larger than its texture in both directions.
-            UnityEngine.GUI.DrawTexture (new UnityEngine.Rect (335, 500 - 235, welcomebackstack.width + 50, welcomebackstack.height + 50), welcomebackstack);
+            GUI.DrawTexture (new Rect (335, 500 - 235, welcomebackstack.width + 50, welcomebackstack.height + 50), welcomebackstack);
         } else if (popupState == PopupState.urlPopupHint) {
             popupTitle = "OPENED LINK";
             string popupText = "\nThe link has opened in a pop-up.\n\nIf nothing appears, your browser has\nblocked this pop-up and you'll need to\nopen it manually.\n\nYou can close this window after\nopening the pop-up.";
-            UnityEngine.GUI.color = UnityEngine.Color.black;
+            GUI.color = Color.black;
             StyledText (230, (136), popupText, skin.FindStyle ("PopupText"), 0);
-            UnityEngine.GUI.color = UnityEngine.Color.white;
+            GUI.color = Color.white;
             StyledText (230, (136 - 1), popupText, skin.FindStyle ("PopupText"), 0);
             
-            UnityEngine.GUI.DrawTexture (new UnityEngine.Rect (366, 580, continueButton.width, continueButton.height), TextureFeedback (continueButton, continueButtonPressed), UnityEngine.ScaleMode.StretchToFill);
-            if (UnityEngine.GUI.Button (new UnityEngine.Rect (366, 580, continueButton.width, continueButton.height), string.Empty, nullStyle)) {
+            GUI.DrawTexture (new Rect (366, 580, continueButton.width, continueButton.height), TextureFeedback (continueButton, continueButtonPressed), ScaleMode.StretchToFill);
+            if (GUI.Button (new Rect (366, 580, continueButton.width, continueButton.height), string.Empty, nullStyle)) {
                 ClickedTexture (continueButton);
                 ClickSound ();
                 SwitchPopupState(urlOpenHintWillGoBacKTo);
@@ -757,6 +760,6 @@ public partial class MainMenu : UnityEngine.MonoBehaviour
         }
         
         // The title is drawn after the body so it sits on top. Alignment 2 centres it on x=512.
-        StyledText (512, 98, popupTitle, skin.FindStyle ("PopupTitle"), 2, new UnityEngine.Color (0.235f, 0.235f, 0.235f), new UnityEngine.Color (1f, 1f, 1f));
+        StyledText (512, 98, popupTitle, skin.FindStyle ("PopupTitle"), 2, new Color (0.235f, 0.235f, 0.235f), new Color (1f, 1f, 1f));
     }
 }
