@@ -126,13 +126,13 @@ public class GameGUI : MonoBehaviour
 		PlayerVehicle = GameObject.FindGameObjectWithTag("Player").transform;
 		
 		string loop = string.Empty;
-		// Integer Random.Range excludes the upper bound, so ra is 1 to 7. Intro and loop share it
-		// so they always match.
-		int ra = Random.Range(1,8);
-		loop = "Loop 0"+ra;
+		// Integer Random.Range excludes the upper bound, so songNumber is 1 to 7. Intro and loop
+		// share it so they always match.
+		int songNumber = Random.Range(1,8);
+		loop = "Loop 0"+songNumber;
 		
 		string intro = string.Empty;
-		intro = "Intro 0"+ra;
+		intro = "Intro 0"+songNumber;
 		
 		transform.parent.audio.clip = (AudioClip)Resources.Load(loop, typeof(AudioClip));
 		introSource.clip = (AudioClip)Resources.Load(intro, typeof(AudioClip));

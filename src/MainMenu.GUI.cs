@@ -186,9 +186,9 @@ public partial class MainMenu : MonoBehaviour
 			
 		// Fade-in overlay: alpha drops by 4 per second, so from 1 it clears in about 0.25 s; the
 		// 4000 px rect covers the whole scaled screen.
-		if ( bla > 0.01f ){
-			bla -= Time.deltaTime * 4;
-			GUI.color = new Color(0, 0, 0, bla);
+		if ( fadeInAlpha > 0.01f ){
+			fadeInAlpha -= Time.deltaTime * 4;
+			GUI.color = new Color(0, 0, 0, fadeInAlpha);
 			GUI.DrawTexture(new Rect(-10, -10, 4000, 4000), trackSelect_BG);
 			GUI.color = new Color(1, 1, 1, 1);
 		}

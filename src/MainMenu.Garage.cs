@@ -209,9 +209,9 @@ public partial class MainMenu : MonoBehaviour
 			
 			// The filled nitro bar is anchored on its right edge. Each nitro level reveals 13 more
 			// pixels, so the texture's left UV edge moves left as minNitro grows. At level 9 the
-			// rect starts at x 744 and xd covers 9*13+163 = 280 pixels of the texture width.
-			float xd = (float)(curCar.minNitro * 13 + 163) / carSelect_NitroFilled.width;
-			GUI.DrawTextureWithTexCoords (new Rect (744 + (9 - curCar.minNitro) * 13, 100, carSelect_NitroFilled.width, carSelect_NitroFilled.height), carSelect_NitroFilled, new Rect (1f - xd, 0, 1f, 1f));
+			// rect starts at x 744 and fill_x covers 9*13+163 = 280 pixels of the texture width.
+			float fill_x = (float)(curCar.minNitro * 13 + 163) / carSelect_NitroFilled.width;
+			GUI.DrawTextureWithTexCoords (new Rect (744 + (9 - curCar.minNitro) * 13, 100, carSelect_NitroFilled.width, carSelect_NitroFilled.height), carSelect_NitroFilled, new Rect (1f - fill_x, 0, 1f, 1f));
 		
 			// The cap covers the slots above maxNitro. Its width is 51 pixels plus 13 for each
 			// missing level, so with maxNitro 9 only the 51-pixel base remains.

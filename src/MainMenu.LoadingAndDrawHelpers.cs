@@ -6,7 +6,7 @@ public partial class MainMenu: MonoBehaviour
 {
 	private void LoadingScreen()
 	{
-		TrackData trackID = selectedTrack;
+		TrackData track = selectedTrack;
 		GUI.changed = true;
 		CenterTexture(guiScaleWidth / 2, guiScaleHeight / 2 - 50, iconLevelSelect[selectedTrack.ID]);
 		GUI.color = Color.black;
@@ -33,13 +33,13 @@ public partial class MainMenu: MonoBehaviour
 		GUI.color = new Color(1f, 0.8f, 0.3f);
 		GUI.Label(new Rect(guiScaleWidth / 2 - 50, guiScaleHeight / 2 + 300, 100f, 30f), loadingTip, skin.FindStyle("MediumText"));
 		GUI.color = Color.white;
-		// This offset moves the medal row horizontally, not vertically. With 223 the times sit at
-		// x = 368, 508 and 648, which is 140 apart, and the medal image is centred at 517.
-		int yOffset = 223;
-		CenterTexture(yOffset + 294, 595f, trackselect_Medals);
-		SmallText(yOffset + 285 - 140, 642f, GameGUI.FormatedTimeString(Unlocks.GetTimeFor(trackID, Unlocks.Medals.Bronze)));
-		SmallText(yOffset + 285, 642f, GameGUI.FormatedTimeString(Unlocks.GetTimeFor(trackID, Unlocks.Medals.Silver)));
-		SmallText(yOffset + 285 + 140, 642f, GameGUI.FormatedTimeString(Unlocks.GetTimeFor(trackID, Unlocks.Medals.Gold)));
+		// This offset moves the medal row horizontally. With 223 the times sit at x = 368, 508 and
+		// 648, which is 140 apart, and the medal image is centred at 517.
+		int xOffset = 223;
+		CenterTexture(xOffset + 294, 595f, trackselect_Medals);
+		SmallText(xOffset + 285 - 140, 642f, GameGUI.FormatedTimeString(Unlocks.GetTimeFor(track, Unlocks.Medals.Bronze)));
+		SmallText(xOffset + 285, 642f, GameGUI.FormatedTimeString(Unlocks.GetTimeFor(track, Unlocks.Medals.Silver)));
+		SmallText(xOffset + 285 + 140, 642f, GameGUI.FormatedTimeString(Unlocks.GetTimeFor(track, Unlocks.Medals.Gold)));
 		// The && chain short-circuits. The button is only drawn on A10 builds, and a click only
 		// acts when no popup is open.
 		if (GameSettings.WELBELIXBuildSettings.IsA10WithSPILAPI() && GUI.Button(new Rect(1004 - a10Button.width, 10f, a10Button.width, a10Button.height), a10Button, nullStyle) && popupState == PopupState.none)

@@ -18,11 +18,11 @@ public partial class MainMenu : MonoBehaviour
             // The buy-cash popup is wider than popup_BG, so it is built from tiles. Middle tiles
             // repeat rightward from just past the left cap until about 836 units are covered, then
             // the end caps are drawn over the tiled band.
-            int removingExtraWidth = 836 ;
+            int widthToCover = 836 ;
             int currentDrawX = 60 + popup_BG_left.width;
             // The test is >= 0, so one extra tile is always drawn, even when 836 divides evenly by
             // the tile width. The overhang is hidden under the right cap.
-            while (removingExtraWidth >= 0) {
+            while (widthToCover >= 0) {
                 Rect r = new Rect(
                     currentDrawX,
                     52,
@@ -33,7 +33,7 @@ public partial class MainMenu : MonoBehaviour
                 GUI.DrawTextureWithTexCoords(r, popup_BG_mid, new Rect(0,0,1,1));
                 
                 currentDrawX += popup_BG_mid.width;
-                removingExtraWidth -= popup_BG_mid.width;
+                widthToCover -= popup_BG_mid.width;
             }
             
             // The caps go after the tiles so they cover the ends of the tiled band. The left cap
@@ -57,18 +57,18 @@ public partial class MainMenu : MonoBehaviour
         
         // The welcome popup has no close cross. It can only be left through its Continue button.
         if (popupState != PopupState.welcome) {
-            // This name says "y", but the value shifts x. On the wider buy-cash popup it moves the
-            // cross 140 units right, to sit on that popup's edge.
-            int yOffsetForBuyCredits = 0;
+            // On the wider buy-cash popup the cross moves 140 units right, to sit on that popup's
+            // edge.
+            int xOffsetForBuyCredits = 0;
             if (popupState == PopupState.buycredits)
-                yOffsetForBuyCredits = 140;
+                xOffsetForBuyCredits = 140;
     
             // The cross is drawn at 1.2x scale. Its hit area, the button below, is a fixed 100x100
             // box that starts 10 units up and to the left.
-            GUI.DrawTexture (new Rect (770 + yOffsetForBuyCredits, 30, popup_Cross.width * 1.2f, popup_Cross.height * 1.2f), TextureFeedback (popup_Cross, popup_CrossPressed), ScaleMode.ScaleToFit);
+            GUI.DrawTexture (new Rect (770 + xOffsetForBuyCredits, 30, popup_Cross.width * 1.2f, popup_Cross.height * 1.2f), TextureFeedback (popup_Cross, popup_CrossPressed), ScaleMode.ScaleToFit);
             // Controller B and Escape close the popup the same way a tap on the cross does, every
             // frame they are reported as pressed.
-            if (GUI.Button (new Rect (760 + yOffsetForBuyCredits, 20, 100, 100), string.Empty, nullStyle) || MainMenuKeyNavigation.SP.pressedB || MainMenuKeyNavigation.SP.pressedEsc) {
+            if (GUI.Button (new Rect (760 + xOffsetForBuyCredits, 20, 100, 100), string.Empty, nullStyle) || MainMenuKeyNavigation.SP.pressedB || MainMenuKeyNavigation.SP.pressedEsc) {
                 ClickedTexture (popup_Cross);
                 ClickSound ();
                 
@@ -162,7 +162,7 @@ public partial class MainMenu : MonoBehaviour
             if (WELBELIXUtils.IsMobile () && !GameSettings.WELBELIXBuildSettings.IsOuya () && !GameSettings.WELBELIXBuildSettings.IsGameStick ()) {
                 extraDrawOffset = 100 + 96;
                 // Extra vertical offset that places the tilt row below the music row.
-                int executeForgottenEasterEgg = 72;
+                int tiltRowOffset = 72;
                 
                 MainMenuKeyNavigation.SP.CheckSelection (NavButtons.OptionsTilt);
                 if (MainMenuKeyNavigation.SP.selectedButton == NavButtons.OptionsTilt)
@@ -170,10 +170,10 @@ public partial class MainMenu : MonoBehaviour
                 
                 bool tiltEnabled = MINEVELPrefs.GetString ("tiltControls", "false") == "true";
                 if (tiltEnabled) {
-                    StyledText (240, 244+executeForgottenEasterEgg, "TILT CONTROLS", skin.FindStyle ("PopupText"), 0, GUI.color);
+                    StyledText (240, 244+tiltRowOffset, "TILT CONTROLS", skin.FindStyle ("PopupText"), 0, GUI.color);
                     // While tilt is on, the toggle shows the Off graphic. The On graphic means
                     // button controls, so the switch reads as "buttons enabled".
-                    if (GUI.Button (new Rect (221, (204+executeForgottenEasterEgg+2), 583, 80), string.Empty, nullStyle) || CenterButton (732, 251+executeForgottenEasterEgg+2, popup_Toggle_Off) || MainMenuKeyNavigation.SP.CheckPressedButton (NavButtons.OptionsTilt)) {
+                    if (GUI.Button (new Rect (221, (204+tiltRowOffset+2), 583, 80), string.Empty, nullStyle) || CenterButton (732, 251+tiltRowOffset+2, popup_Toggle_Off) || MainMenuKeyNavigation.SP.CheckPressedButton (NavButtons.OptionsTilt)) {
                         // The logged value is the state before the change, so a true here means
                         // tilt was just turned off.
                         MINEVELAnalyticsLayer.TrackEvent("game.settings.SetTiltControls", "SetTilt", tiltEnabled.ToString());
@@ -181,15 +181,15 @@ public partial class MainMenu : MonoBehaviour
                         MINEVELPrefs.SetString ("tiltControls", "false");
                     }
                 } else {
-                    StyledText (240, 244+executeForgottenEasterEgg, "BUTTON CONTROLS", skin.FindStyle ("PopupText"), 0, GUI.color); 
-                    if (GUI.Button (new Rect (221, (204+executeForgottenEasterEgg+2), 583, 80), string.Empty, nullStyle) || CenterButton (732, 251+executeForgottenEasterEgg+2, popup_Toggle_On) || MainMenuKeyNavigation.SP.CheckPressedButton (NavButtons.OptionsTilt)) {
+                    StyledText (240, 244+tiltRowOffset, "BUTTON CONTROLS", skin.FindStyle ("PopupText"), 0, GUI.color); 
+                    if (GUI.Button (new Rect (221, (204+tiltRowOffset+2), 583, 80), string.Empty, nullStyle) || CenterButton (732, 251+tiltRowOffset+2, popup_Toggle_On) || MainMenuKeyNavigation.SP.CheckPressedButton (NavButtons.OptionsTilt)) {
                         MINEVELAnalyticsLayer.TrackEvent("game.settings.SetTiltControls", "SetTilt", tiltEnabled.ToString());
                         audio.PlayOneShot (switchSound);
                         MINEVELPrefs.SetString ("tiltControls", "true");
                     }
                 }
             
-                PlainTexture (220, 297+executeForgottenEasterEgg-7, popup_Separator);
+                PlainTexture (220, 297+tiltRowOffset-7, popup_Separator);
             
             }
             
@@ -250,10 +250,10 @@ public partial class MainMenu : MonoBehaviour
             
             // The counter starts at -1 because it is incremented before use, so the first row has
             // index 0.
-            int extraAchievementShowing = -1;
+            int achievementRow = -1;
             foreach (Achievements.Achievement at in Achievements.SP.achieveTitles.Keys) {
-                extraAchievementShowing++;
-                float yPos = extraAchievementShowing * achievementOffsetY;
+                achievementRow++;
+                float yPos = achievementRow * achievementOffsetY;
                 // Rows more than one row above, or more than the 550-unit view below, the scroll
                 // position are skipped to save draw calls. Culled rows still advance the index.
                 if (yPos < (achievementsScrollPos.y - (achievementOffsetY * 1)))

@@ -85,14 +85,14 @@ public partial class MainMenu : MonoBehaviour
     {
         // Index 0 is the base pack every other pack is measured against; a zero at index 0 would
         // make both ratios divide by zero.
-        float Value1 = (float)Unlocks.IAPcredits[compareNR] / (float)Unlocks.IAPcredits[0];
+        float creditsRatio = (float)Unlocks.IAPcredits[compareNR] / (float)Unlocks.IAPcredits[0];
         // The price ratio is cast to int, so any fractional part of the ratio is dropped before
         // the comparison.
-        float Value2 = (int)(Unlocks.IAPprices[compareNR] / Unlocks.IAPprices[0]);
+        float priceRatio = (int)(Unlocks.IAPprices[compareNR] / Unlocks.IAPprices[0]);
         // Rounds the saving to the nearest multiple of 5 so it matches a ribbon texture. Example:
         // pack 5 gives 10x the base credits for 7x the base price, so 1 - 7/10 = 0.3, times 20 is
         // 6, times 5 gives 30, which loads "30ribbon".
-        int Percentage = (int)Mathf.Round((1 - Value2 / Value1) * 20) * 5;
+        int Percentage = (int)Mathf.Round((1 - priceRatio / creditsRatio) * 20) * 5;
         // Keeps the value within 5..95, so a pack that is no cheaper per credit still gets the 5
         // ribbon and the lookup never asks for a texture outside that range.
         Percentage = Mathf.Clamp(Percentage, 5, 95);
@@ -172,12 +172,12 @@ public partial class MainMenu : MonoBehaviour
         carSelectCircle.enabled = false;
         // The background planes are hidden only on the car select screen, where the car is shown
         // instead.
-        bool sett = (news != MainMenuState.selectCar);
+        bool showBackgrounds = (news != MainMenuState.selectCar);
         if(bgDotted != null && bgDotted.renderer != null)
         {
-            bgDotted.renderer.enabled = sett;
-            bgImagePlane2.renderer.enabled = sett;
-            bgImagePlane.renderer.enabled = sett;
+            bgDotted.renderer.enabled = showBackgrounds;
+            bgImagePlane2.renderer.enabled = showBackgrounds;
+            bgImagePlane.renderer.enabled = showBackgrounds;
         }
 
         ResetScroller();
@@ -527,7 +527,7 @@ public partial class MainMenu : MonoBehaviour
 
     float verticalScroll = 0;
 
-    float bla = 1;
+    float fadeInAlpha = 1;
 
     public static float timeGameStarted = 0;
     bool showTrack = true;

@@ -63,7 +63,7 @@ public class Pickup : MonoBehaviour
 			{
 			   	// A new cash run starts the counter from zero when the label shows something else;
 			   	// the shown sum assumes one step per coin.
-			   	if(!NGUIhooks.SP.pickupMessageTween.bla.text.Contains(" Cash!")) PickupMessageTween.pickupCounter = 0;
+			   	if(!NGUIhooks.SP.pickupMessageTween.label.text.Contains(" Cash!")) PickupMessageTween.pickupCounter = 0;
 				NGUIhooks.SP.pickupMessageTween.SetText("+" + (PickupMessageTween.pickupCounter * 20 + 20) + " Cash!", 1);
 
 				GameGUI.SP.AddCreditsBonus(20);
@@ -71,7 +71,7 @@ public class Pickup : MonoBehaviour
 			}else{
 				if(pickupType == PickupType.Nitro)
 				{
-					if(!NGUIhooks.SP.pickupMessageTween.bla.text.Contains("nitro")) PickupMessageTween.pickupCounter = 0;
+					if(!NGUIhooks.SP.pickupMessageTween.label.text.Contains("nitro")) PickupMessageTween.pickupCounter = 0;
 				    NGUIhooks.SP.pickupMessageTween.SetText("Extra nitro!", 2);
 
 					GameGUI.SP.boostLeft += 8f;

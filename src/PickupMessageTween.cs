@@ -6,15 +6,15 @@ public class PickupMessageTween : MonoBehaviour {
 	
 	private float lastTime;
 	private float currentTime;
-	public UILabel bla;
+	public UILabel label;
 	
 	private bool counting;
 	private TweenScale beginScale, endScale;
 	private TweenColor beginColor, flashColor;
 	// Use this for initialization
 	void Start () {
-		bla = GetComponent<UILabel>();
-		bla.text = string.Empty;
+		label = GetComponent<UILabel>();
+		label.text = string.Empty;
 		
 		// Relies on component order: first TweenScale and TweenColor for the pop-in, second
 		// TweenScale for the exit, third TweenColor for the flash.
@@ -46,7 +46,7 @@ public class PickupMessageTween : MonoBehaviour {
 	{
 		pickupCounter += count;
 		lastTime = Time.time;
-		bla.text = text;
+		label.text = text;
 		
 		if(!counting)
 			Begin();
@@ -81,7 +81,7 @@ public class PickupMessageTween : MonoBehaviour {
 	public void Stop(bool flushToilets)
 	{
 		// Toilet messages only close when flushToilets is true, so a plain Stop leaves them up.
-		if(!flushToilets && bla.text.Contains("Toilet")){
+		if(!flushToilets && label.text.Contains("Toilet")){
 			return;
 		}
 		if(!counting)
@@ -99,7 +99,7 @@ public class PickupMessageTween : MonoBehaviour {
 		endScale.enabled = true;
 		beginColor.enabled = true;
 		
-		bla.color = Color.white;
+		label.color = Color.white;
 		
 		counting = false;
 		

@@ -18,14 +18,14 @@ public class Rotatorwheel : MonoBehaviour {
 		// The previous position in car space: z gives backward travel for spin, x gives sideways
 		// drift for steering.
 		Vector3 relative = carRoot.InverseTransformPoint( lastPos );
-		float steerAngle = relative.z * speedw;
+		float spinAngle = relative.z * speedw;
 		
-		transform.Rotate(new Vector3(0, 0, steerAngle));
+		transform.Rotate(new Vector3(0, 0, spinAngle));
 		
 		if (frontwheel) {
-			float tuata = relative.x * 50;
+			float steerAngle = relative.x * 50;
 			// Overwrites only the Y angle, keeping the spin applied above.
-			transform.localEulerAngles = new Vector3(transform.localEulerAngles.x, tuata, transform.localEulerAngles.z);
+			transform.localEulerAngles = new Vector3(transform.localEulerAngles.x, steerAngle, transform.localEulerAngles.z);
 		}
 		lastPos = carRoot.position;
 		
