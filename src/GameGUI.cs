@@ -61,8 +61,7 @@ public class GameGUI : MonoBehaviour
 
 		SP = this;
 		
-		string music = "true";
-		music = MINEVELPrefs.GetString ("gameVolume", "true");
+		string music = MINEVELPrefs.GetString ("gameVolume", "true");
 		if (music == "true")
 			AudioListener.volume = GameSettings.MUSIC_VOLUME;
 		else
@@ -125,14 +124,11 @@ public class GameGUI : MonoBehaviour
 		
 		PlayerVehicle = GameObject.FindGameObjectWithTag("Player").transform;
 		
-		string loop = string.Empty;
 		// Integer Random.Range excludes the upper bound, so songNumber is 1 to 7. Intro and loop
 		// share it so they always match.
 		int songNumber = Random.Range(1,8);
-		loop = "Loop 0"+songNumber;
-		
-		string intro = string.Empty;
-		intro = "Intro 0"+songNumber;
+		string loop = "Loop 0"+songNumber;
+		string intro = "Intro 0"+songNumber;
 		
 		transform.parent.audio.clip = (AudioClip)Resources.Load(loop, typeof(AudioClip));
 		introSource.clip = (AudioClip)Resources.Load(intro, typeof(AudioClip));
@@ -453,8 +449,7 @@ public class GameGUI : MonoBehaviour
 		
 		Tutorial.HasFinishedTutorial();
 		
-		string music = "true";
-		music = MINEVELPrefs.GetString ("gameVolume", "true");
+		string music = MINEVELPrefs.GetString ("gameVolume", "true");
 		if (music == "true")
 			AudioListener.volume = GameSettings.MUSIC_VOLUME;
 		else

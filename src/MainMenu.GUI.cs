@@ -382,8 +382,7 @@ public partial class MainMenu : MonoBehaviour
 	/// </summary>
 	private float FadePing()
 	{
-		float val = Mathf.Abs(fading);
-		return val;
+		return Mathf.Abs(fading);
 	}
 
 	private Texture2D TextureFeedback(Texture2D org, Texture2D replace){

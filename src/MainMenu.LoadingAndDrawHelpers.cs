@@ -243,6 +243,5 @@ public partial class MainMenu: MonoBehaviour
 			achieveHeight -= Time.deltaTime * 130f;
 			yield return 0;
 		}
-		yield break;
 	}
 }

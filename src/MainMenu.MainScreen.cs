@@ -22,7 +22,7 @@ public partial class MainMenu : MonoBehaviour {
 
 		// The free credits button is hidden during the tutorial, on GameStick builds, and once the
 		// stored "promo_all" count reaches 6 or more.
-		if( !Tutorial.DoingTutorial() && !GameSettings.WELBELIXBuildSettings.IsGameStick() && MINEVELPrefs.GetInt("promo_all",0) < 6  ){
+		if( !Tutorial.DoingTutorial() && !GameSettings.WELBELIXBuildSettings.IsGameStick() && MINEVELPrefs.GetInt("promo_all",0) < amountOfPromos  ){
 			GUI.DrawTexture(new Rect(1024-iconCredits.width, 95+iconCredits.height, iconFree.width, iconFree.height), TextureFeedback(iconFree,iconFreePressed));
 
 			if (popupState == PopupState.none){

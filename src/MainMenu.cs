@@ -129,7 +129,7 @@ public partial class MainMenu : MonoBehaviour
         }
         DaltavikAPI.SP.PrepareCarsMainMenu();
         DaltavikAPI.SP.PrepareTracksMainMenu();
-        bool showCB = MINEVELChartboost.PollChartBoost(MINEVELChartboost.ChartBoostLocation.MainMenu);
+        MINEVELChartboost.PollChartBoost(MINEVELChartboost.ChartBoostLocation.MainMenu);
     }
 
     IEnumerator DelayedOverridePage(int page)
