@@ -1,4 +1,4 @@
-// The scenes and prefabs the game's code expects (shared/SCENES.md), made in code and registered
+// The scenes and prefabs the game's code expects, made in code and registered
 // with the engine stand-in as the engine's build settings would: 0 the preloader, 1 the main menu,
 // then one scene per distinct track scene name in the game's settings.
 using System;

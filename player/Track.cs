@@ -1,4 +1,4 @@
-// A track scene (shared/SCENES.md): the race prefab with its camera, HUD and NGUI objects, the
+// A track scene: the race prefab with its camera, HUD and NGUI objects, the
 // player's car, and the track itself with its road, terrain, checkpoints, pick-ups and speed camera.
 // The road runs north along z from the start line; checkpoints stand across it every 200 m.
 using System;

@@ -7,7 +7,7 @@ public class GarageTests
 
 	static string Car(string screen) { return screen.Substring(screen.IndexOf("carSelect_CarNames"), 19); }
 
-	// J12: the arrow button, the arrow keys, the page dots and a swipe page through the cars.
+	// The arrow button, the arrow keys, the page dots and a swipe page through the cars.
 	[Fact]
 	public void ArrowsDotsAndSwipesBrowseTheCars()
 	{
@@ -17,7 +17,7 @@ public class GarageTests
 			new[] { Car(screens[1]), Car(screens[2]), Car(screens[3]), Car(screens[4]) });
 	}
 
-	// J13: the colour arrows and a tap on the car step through the 15 colours, wrapping, saved per car.
+	// The colour arrows and a tap on the car step through the 15 colours, wrapping, saved per car.
 	[Fact]
 	public void ColourArrowsAndATapStepTheColours()
 	{
@@ -26,7 +26,7 @@ public class GarageTests
 		Assert.Contains("CarColor0 = 2", Play.After(output, "CarColor0"));
 	}
 
-	// J14: each upgrade costs level x (100 + 20 x car ID) and is saved; a fully upgraded car earns
+	// Each upgrade costs level x (100 + 20 x car ID) and is saved; a fully upgraded car earns
 	// "Pimped out".
 	[Fact]
 	public void UpgradesCostByLevelAndCarAndAFullCarIsPimpedOut()
@@ -42,7 +42,7 @@ public class GarageTests
 		Assert.Contains("Upgrade: $120", Play.After(output, "--- screen"));
 	}
 
-	// J15: nitro costs (level + car ID) x 25 for one more level.
+	// Nitro costs (level + car ID) x 25 for one more level.
 	[Fact]
 	public void NitroCostsLevelPlusCarTimesTwentyFive()
 	{
@@ -52,7 +52,7 @@ public class GarageTests
 		Assert.Contains("PlayerCredits = 925", output);
 	}
 
-	// J16: too little cash gives the not-enough-cash popup, enough buys the car; the bonus car shows
+	// Too little cash gives the not-enough-cash popup, enough buys the car; the bonus car shows
 	// why it cannot be bought.
 	[Fact]
 	public void BuyingACarNeedsItsPriceAndTheBonusCarItsSpecials()
@@ -67,7 +67,7 @@ public class GarageTests
 		Assert.Contains("Special pick-ups found: 0/26", rich);
 	}
 
-	// J17: Select car saves it as the raced car and opens track select.
+	// Select car saves it as the raced car and opens track select.
 	[Fact]
 	public void SelectCarSavesItAndOpensTrackSelect()
 	{

@@ -8,7 +8,7 @@ public class MenuTests
 
 	static int Count(string text, string part) { return text.Split(part).Length - 1; }
 
-	// J2: the main screen's buttons and the progress line.
+	// The main screen's buttons and the progress line.
 	[Fact]
 	public void MainScreenShowsItsButtonsAndTheProgressLine()
 	{
@@ -20,7 +20,7 @@ public class MenuTests
 		Assert.Contains("Special pick ups 0/26", screen);
 	}
 
-	// J4: a later day pays 250 with the welcome-back popup; the same day pays nothing; a clock set
+	// A later day pays 250 with the welcome-back popup; the same day pays nothing; a clock set
 	// back wipes the cash unless a payment was ever made.
 	[Fact]
 	public void DailyBonusWelcomesBackAndASetBackClockWipesCash()
@@ -36,7 +36,7 @@ public class MenuTests
 		Assert.Contains("PlayerCredits = 100", Play.Run(Open + "prefs\n", Play.Racer(100, "lastDay\tint\t999999\nMadeAnyPayment\tint\t1\n")));
 	}
 
-	// J5: sound off also disables the music row; music toggles while sound is on; the name is saved.
+	// Sound off also disables the music row; music toggles while sound is on; the name is saved.
 	[Fact]
 	public void OptionsToggleMusicAndSoundAndRenameTheRacer()
 	{
@@ -51,7 +51,7 @@ public class MenuTests
 		Assert.Contains("playerName = Racer99X", output);
 	}
 
-	// J6: the achievements popup lists each with its state and counts the earned ones in its title.
+	// The achievements popup lists each with its state and counts the earned ones in its title.
 	[Fact]
 	public void AchievementsPopupListsThemWithTheEarnedCount()
 	{
@@ -61,7 +61,7 @@ public class MenuTests
 		Assert.Contains("popup_Achievement_Icon_Off", screen);
 	}
 
-	// J7: the credits popup; opening it earns "Credits shown".
+	// The credits popup; opening it earns "Credits shown".
 	[Fact]
 	public void CreditsPopupEarnsCreditsShown()
 	{
@@ -71,7 +71,7 @@ public class MenuTests
 		Assert.Contains("Achievement_Credits = 1", output);
 	}
 
-	// J8: each promo pays once, a second after it is pressed; with the six of a mobile build opened
+	// Each promo pays once, a second after it is pressed; with the six of a mobile build opened
 	// the Free button is gone.
 	[Fact]
 	public void FreeCashPaysEachPromoOnceThenTheButtonGoes()
@@ -85,7 +85,7 @@ public class MenuTests
 		Assert.DoesNotContain("iconFree", Play.After(output, "--- screen"));
 	}
 
-	// J9: the store badges and more games open their URLs.
+	// The store badges and more games open their URLs.
 	[Fact]
 	public void LinksOpenTheirUrls()
 	{
@@ -94,7 +94,7 @@ public class MenuTests
 		Assert.Contains("[open URL http://www.moregames.example/]", output);
 	}
 
-	// J10: a GameStick build asks in the QuitConfirm popup first; A (Return) quits.
+	// A GameStick build asks in the QuitConfirm popup first; A (Return) quits.
 	[Fact]
 	public void GameStickAsksBeforeQuitting()
 	{
@@ -103,7 +103,7 @@ public class MenuTests
 		Assert.True(output.IndexOf("Quitting game") < output.IndexOf("[quit]"));
 	}
 
-	// J11: with a pad, the stick and arrows move along the navigation table (Play, down to Quit, down
+	// With a pad, the stick and arrows move along the navigation table (Play, down to Quit, down
 	// to Options), JoystickButton0 presses, Escape closes the popup.
 	[Fact]
 	public void PadMovesTheHighlightAndPressesButtons()
@@ -115,7 +115,7 @@ public class MenuTests
 		Assert.DoesNotContain("[quit]", output);
 	}
 
-	// J30: an achievement is earned once: its notice slides in the first time only.
+	// An achievement is earned once: its notice slides in the first time only.
 	[Fact]
 	public void AnAchievementIsEarnedOnceWithOneNotice()
 	{

@@ -15,7 +15,7 @@ public class RaceTests
 	static float Fill(string screen) { return float.Parse(Regex.Match(screen, "nitroBar at \\(0, 0\\) fill ([0-9.]+)").Groups[1].Value, System.Globalization.CultureInfo.InvariantCulture); }
 	static int Kmh(string screen) { return int.Parse(Label(screen, "speedLabel").Split(' ')[0]); }
 
-	// J22: 3-2-1-GO, the clock and speedometer run with the throttle, a throttle pressed just before
+	// 3-2-1-GO, the clock and speedometer run with the throttle, a throttle pressed just before
 	// "1" gives the super start (2 s, no nitro meanwhile), then nitro shows the flames and drains the
 	// tank.
 	[Fact]
@@ -40,7 +40,7 @@ public class RaceTests
 		Assert.True(string.CompareOrdinal(Label(super[2], "FinishScreen/FinishScreen_Time"), Label(plain[2], "FinishScreen/FinishScreen_Time")) < 0);
 	}
 
-	// J23: cash +20 counted in the message, nitro +8 for the tank (nitro is spent from 5 s after the
+	// Cash +20 counted in the message, nitro +8 for the tank (nitro is spent from 5 s after the
 	// track loads), the special pick-up saved.
 	[Fact]
 	public void PickupsPayCashNitroAndTheSpecial()
@@ -54,7 +54,7 @@ public class RaceTests
 		Assert.Contains("special0 = 1", s[5]);
 	}
 
-	// J24: an edge halves the speed; a car held against the edge hints "Press R to reset" and R puts it
+	// An edge halves the speed; a car held against the edge hints "Press R to reset" and R puts it
 	// back at the start; off-road Terrain respawns at the last checkpoint; a toilet is counted.
 	[Fact]
 	public void CrashesCostSpeedRespawnAndCountToilets()
@@ -73,7 +73,7 @@ public class RaceTests
 		Assert.Matches("Locator1 at \\(-?0, -60\\)", off[1]);
 	}
 
-	// J25: the second race shows the ghost of the best run and the time it is ahead of it at each
+	// The second race shows the ghost of the best run and the time it is ahead of it at each
 	// checkpoint; a missed checkpoint shows the wrong-way warning and no finish counts.
 	[Fact]
 	public void GhostCheckpointDifferencesAndWrongWay()
@@ -89,7 +89,7 @@ public class RaceTests
 		Assert.DoesNotContain("FinishScreen", missed[2]);
 	}
 
-	// J26: airtime and drift pay cash with their message and achievements; the speed camera's speed
+	// Airtime and drift pay cash with their message and achievements; the speed camera's speed
 	// is paid at the finish and earns "Speed camera" from 250 km/h.
 	[Fact]
 	public void AirtimeDriftAndTheSpeedCameraPay()
@@ -107,7 +107,7 @@ public class RaceTests
 		Assert.Contains("PlayerCredits = " + (40 + kmh + 1000) + "\n", fast);
 	}
 
-	// J27: Escape pauses (the clock stops), the toggles switch, Continue resumes, reset car and
+	// Escape pauses (the clock stops), the toggles switch, Continue resumes, reset car and
 	// change camera work, Restart reloads the track, Quit goes back to the menu.
 	[Fact]
 	public void PauseMenuContinuesRestartsAndQuits()
@@ -125,7 +125,7 @@ public class RaceTests
 		Assert.EndsWith("[level 1 MainMenu loaded]", output.Split('\n').Last(l => l.StartsWith("[level")));
 	}
 
-	// J28: the finish saves the time in the top 10 and as best time, the medal, and pick-ups + speed
+	// The finish saves the time in the top 10 and as best time, the medal, and pick-ups + speed
 	// score + medal cash at once; the finish screen counts them; next goes back to the garage.
 	[Fact]
 	public void FinishSavesTimeMedalAndCashThenReturnsToTheGarage()

@@ -2,7 +2,7 @@ using Xunit;
 
 public class StartTests
 {
-	// J1: the preloader shows its splash, then the main menu loads after 3.3 s on the desktop.
+	// The preloader shows its splash, then the main menu loads after 3.3 s on the desktop.
 	[Fact]
 	public void PreloaderShowsSplashThenLoadsMainMenu()
 	{
@@ -15,7 +15,7 @@ public class StartTests
 		Assert.Contains("Game progress:", screens[3]);
 	}
 
-	// J10: the quit button on the main screen quits the desktop game after 0.2 s.
+	// The quit button on the main screen quits the desktop game after 0.2 s.
 	[Fact]
 	public void QuitButtonQuitsTheDesktopGameAfterAFifthOfASecond()
 	{

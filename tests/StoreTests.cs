@@ -36,7 +36,7 @@ public class StoreTests
 		return output.ToString();
 	}
 
-	// J31: on OUYA the product list enables the shop, with each pack's saving on its ribbon; a pack
+	// On OUYA the product list enables the shop, with each pack's saving on its ribbon; a pack
 	// bought goes to the store, which answers unpaid: no cash, no payment noted.
 	[Fact]
 	public void OuyaShopSendsThePurchaseToTheStoreWhichTakesNoPayment()
@@ -52,7 +52,7 @@ public class StoreTests
 		Assert.DoesNotContain("MadeAnyPayment", output);
 	}
 
-	// J31: when this test has the store take payment, the pack is credited, the shop closes and ads
+	// When this test has the store take payment, the pack is credited, the shop closes and ads
 	// end for good.
 	[Fact]
 	public void APaidPurchaseCreditsThePackClosesTheShopAndEndsAds()
@@ -64,7 +64,7 @@ public class StoreTests
 		Assert.DoesNotContain("BUY CASH", Play.After(output, "--- screen"));
 	}
 
-	// J31: closing the shop a day after the first visit offers packs 1 to 5 at 120% and reopens it;
+	// Closing the shop a day after the first visit offers packs 1 to 5 at 120% and reopens it;
 	// the first visit only starts the clock.
 	[Fact]
 	public void ClosingTheShopADayLaterMakesTheSpecialOffer()
@@ -79,7 +79,7 @@ public class StoreTests
 		Assert.Contains("lastSpecialOffer = ", first);
 	}
 
-	// J32: an accepted Game Center challenge on an iPhone build opens car select, then track select
+	// An accepted Game Center challenge on an iPhone build opens car select, then track select
 	// stays on the challenge track with its time and the quit-challenge button; on a locked track the
 	// challenge is dropped.
 	[Fact]

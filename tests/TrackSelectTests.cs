@@ -7,7 +7,7 @@ public class TrackSelectTests
 	// A silver time on the first track.
 	const string Silver = "LocalScores_0_0\tfloat\t33.5\nBestTimeLevel_0\tfloat\t33.5\n";
 
-	// J18: a track's medal, best time, medal times with their cash, and its info; a locked track says so.
+	// A track's medal, best time, medal times with their cash, and its info; a locked track says so.
 	[Fact]
 	public void TrackPageShowsMedalTimesCashAndInfo()
 	{
@@ -19,7 +19,7 @@ public class TrackSelectTests
 		Assert.Contains("lockedMedal", screens[2]);
 	}
 
-	// J19: a bronze or better on a track opens the next; a later one is bought for its cash.
+	// A bronze or better on a track opens the next; a later one is bought for its cash.
 	[Fact]
 	public void TracksOpenByTheMedalBeforeOrForCash()
 	{
@@ -34,7 +34,7 @@ public class TrackSelectTests
 		Assert.Contains("NOT ENOUGH CASH", Play.Run(script, Play.Racer(999, Silver)));
 	}
 
-	// J20: the local top 10 with the racer's times; friends and world are not available here.
+	// The local top 10 with the racer's times; friends and world are not available here.
 	[Fact]
 	public void HighscoresTabListsTheLocalTopTen()
 	{
@@ -45,7 +45,7 @@ public class TrackSelectTests
 		Assert.Contains("NOT AVAILABLE", output);
 	}
 
-	// J21: Start shows the loading screen (track, percentage, a tip, medal times), then the track loads.
+	// Start shows the loading screen (track, percentage, a tip, medal times), then the track loads.
 	[Fact]
 	public void StartShowsTheLoadingScreenThenLoadsTheTrack()
 	{

@@ -2,7 +2,7 @@ using Xunit;
 
 public class TutorialRaceTests
 {
-	// J3, J29: a first run names the racer, takes the tutorial's menu steps (colour, the top speed
+	// A first run names the racer, takes the tutorial's menu steps (colour, the top speed
 	// upgrade with the 200 given, select car, track window), loads the first track, where TutorialGUI
 	// holds the start until Continue, and finishes the race holding UpArrow: the time goes into the
 	// local top 10, cash is saved, the tutorial is finished.
