@@ -51,7 +51,7 @@ public class GameSettings : MonoBehaviour {
 			// Scenes 0 and 1 play music on "Music"; all other scenes play it on "GamePrefab".
 			if ( Application.loadedLevel <= 1 )
 			{
-				AudioSource sM= (GameObject.Find("Music") as GameObject).GetComponent<AudioSource>();
+				AudioSource sM= GameObject.Find("Music").GetComponent<AudioSource>();
 					// turn it off and on
 				if ( value )
 				{
@@ -65,7 +65,7 @@ public class GameSettings : MonoBehaviour {
 			}
 			else
 			{
-				AudioSource sM= (GameObject.Find("GamePrefab") as GameObject).GetComponent<AudioSource>();
+				AudioSource sM= GameObject.Find("GamePrefab").GetComponent<AudioSource>();
 					// turn it off and on
 				if ( value )
 				{

@@ -402,9 +402,9 @@ public partial class MainMenu : MonoBehaviour
 		// side, so level 0 still shows 11 pixels of fill and level 9 fills the whole texture
 		// width.
 		float percentage = (float)level / 9;
-		float fillwidth = (float)(11 + (upgradeBar_Fill.width - 22) * percentage);
+		float fillwidth = 11 + (upgradeBar_Fill.width - 22) * percentage;
 		Rect fill = new Rect (x, y, fillwidth, upgradeBar_Fill.height);
-		GUI.DrawTextureWithTexCoords (fill, level >= maxLevel ? upgradeBar_FillMaxxed : upgradeBar_Fill, new Rect (0, 0, (float)fillwidth / upgradeBar_Fill.width, 1));
+		GUI.DrawTextureWithTexCoords (fill, level >= maxLevel ? upgradeBar_FillMaxxed : upgradeBar_Fill, new Rect (0, 0, fillwidth / upgradeBar_Fill.width, 1));
 				
 		PlainTexture (x+30, y+8, upgradeBar_Overlay);
 		
@@ -412,7 +412,7 @@ public partial class MainMenu : MonoBehaviour
 		// per level, starting just after the last reachable slot.
 		if(maxLevel<9){
 			percentage = (float)maxLevel / 9;
-			fill = new Rect (x + 9 + (25 * maxLevel), y, (float)((9 - maxLevel) * 25 - 5), upgradeBar_Fill.height);
+			fill = new Rect (x + 9 + (25 * maxLevel), y, (9 - maxLevel) * 25 - 5, upgradeBar_Fill.height);
 			GUI.DrawTextureWithTexCoords (fill, upgradeBar_Fill_NOTAvailable, new Rect (0, 0, (float)(9 - maxLevel) / 9, 1));
 		}
 
