@@ -545,15 +545,15 @@ public class NGUIhooks : MonoBehaviour
         if (GameGUI.SP.raceStarted)  // Only if it's during gameplay.
         {
             GameSettings.musicSetting = val;
-            var engineSound = transform.root.GetComponent<AudioSource>();
+            var musicSource = transform.root.GetComponent<AudioSource>();
 
             if (val)
             {
-                engineSound.Play();
+                musicSource.Play();
             }
             else
             {
-                engineSound.Stop();
+                musicSource.Stop();
             }
         }
     }
