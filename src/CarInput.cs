@@ -173,8 +173,7 @@ public class CarInput : MonoBehaviour
 		if(!useButtonControls)
 		{
 			// The device's sideways tilt steers; it is clamped, the added axes are not on this path.
-			float inp = Input.acceleration.x;
-			steeringInput = Mathf.Clamp(inp, -1,1);
+			steeringInput = Mathf.Clamp(Input.acceleration.x, -1,1);
 			steeringInput += Input.GetAxis("Horizontal");
 			steeringInput += Input.GetAxis("HorizontalJoy");
 			if(OuyaInput.SP) steeringInput += OuyaInput.SP.horizontal;
